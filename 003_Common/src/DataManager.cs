@@ -10,6 +10,8 @@ using ProtoBuf.Meta;
 using Xamarin;
 using System.Text.RegularExpressions;
 using System.Text;
+using System.Net;
+using System.Net.Http;
 
 namespace Common
 {
@@ -107,6 +109,19 @@ namespace Common
 		public static void Initialize()
 		{
 			LoadData ();
+		}
+
+		/// <summary>
+		/// A client that keeps cookies in the container handed out, follows no redirects (a
+		/// successful login is a 302) and carries the signed-in user's session cookie.
+		/// </summary>
+		public static HttpClient GetClient(out CookieContainer cookies)
+		{
+			cookies = new CookieContainer();
+			if (UserService.SessionId != null)
+				cookies.Add(new Uri(App.APP_URL), new Cookie("sessionid", UserService.SessionId));
+			var handler = new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false };
+			return new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(Constants.HttpTimeout) };
 		}
 
 		public static DataManager Instance {

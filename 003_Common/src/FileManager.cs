@@ -82,6 +82,24 @@ namespace Common
 		}
 
 		/// <summary>
+		/// Writes UTF-8 text into the cache folder, replacing what was there.
+		/// </summary>
+		public static void WriteFile(String filename, String text)
+		{
+			Directory.CreateDirectory(FileCachePath);
+			File.WriteAllText(Path.Combine(FileCachePath, filename), text);
+		}
+
+		/// <summary>
+		/// Writes the bytes to the full path, creating its folder, replacing what was there.
+		/// </summary>
+		public static void WriteFile(String fullNameAndPath, byte[] fileData)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(fullNameAndPath));
+			File.WriteAllBytes(fullNameAndPath, fileData);
+		}
+
+		/// <summary>
 		/// Returns null when an existing cache file cannot be opened. When the file is missing it
 		/// returns an empty stream instead of throwing.
 		/// </summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Squad;
+using static Common.Squad;
 
 namespace Common{
 	/// <summary>

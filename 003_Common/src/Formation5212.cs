@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Squad;
+using static Common.Squad;
 
 namespace Common
 {

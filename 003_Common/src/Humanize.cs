@@ -73,7 +73,7 @@ namespace Common
 			return new Color(0, 0, 0);
 		}
 
-		public static string GetRelativeTime(DateTime datetime)
+		public static string GetRelativeTime(this DateTime datetime)
 		{
 			// Both times are compared in local time; a future datetime gives a negative span,
 			// which shows as "Just Now" when under a day.

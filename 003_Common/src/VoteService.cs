@@ -51,7 +51,7 @@ namespace Common
 			// Checks CurrentUser rather than IsLoggedIn, so a login whose profile fetch failed
 			// still cannot vote.
 			if (UserService.CurrentUser == null)
-				return new AlvenixJsonResponse { Type = AlvenixJsonResponse.ResponseTypes.Info, Message = "Please log in if you wish to vote." };
+				return new AlvenixJsonResponse("info", "Please log in if you wish to vote.");
 
 			var contentType = new Dictionary<string, string>()
 			{

@@ -1,0 +1,58 @@
+using System.Linq;
+using Common;
+using Xunit;
+
+namespace Tests
+{
+	public class DataTests
+	{
+		[Fact]
+		public void LoadsConfigurationAndBothDatabases()
+		{
+			AppData.Load();
+
+			Assert.Equal("fut15", ConfigurationManager.CurrentGameVersion.Id);
+			var players = DataManager.Players;
+			Assert.Contains(players, p => p.Rating >= 80);
+			Assert.Contains(players, p => p.Rating < 80);
+			Assert.Equal(players.OrderByDescending(p => p.Rating).Select(p => p.Id), players.Select(p => p.Id));
+			Assert.True(AppData.BottomLoadedRaised);
+			Assert.NotNull(Packs.GetPlayerCard(players.First(p => p.Rating < 80 && p.Rating > 64).Id));
+			Assert.Equal("Muller", DataManager.Players.Single(p => p.LastName == "Müller").NormalizedLastName);
+		}
+
+		[Fact]
+		public void PlayerLooksUpItsTeamsAndImageMapping()
+		{
+			AppData.Load();
+			var inForm = DataManager.GetPlayerByID(7);
+
+			Assert.Equal("Borvia", inForm.Nation.Name);
+			Assert.Equal("Real Montaro", inForm.Club.Name);
+			Assert.Equal("Liga Borvia", inForm.League.Name);
+			Assert.Equal("if-gold", inForm.LevelImageName);
+			Assert.Equal(240, inForm.RevisionColor.Item2.R);
+			Assert.Equal("rare-gold", DataManager.GetPlayerByID(1).LevelImageName);
+			Assert.Equal("silver", DataManager.GetPlayerByID(26).LevelImageName);
+			Assert.EndsWith("/players/1.png", inForm.PortraitImageURL);
+			Assert.True(DataManager.GetPlayerByID(4).IsGoalKeeper());
+		}
+
+		[Fact]
+		public void GeneratedPackHoldsTwelveDistinctPlayersBestTierFirst()
+		{
+			AppData.Load();
+			for (int i = 0; i < 20; i++) {
+				var pack = Packs.GeneratePack();
+
+				Assert.Equal(12, pack.Distinct().Count());
+				var tiers = pack.Select(p => !string.IsNullOrEmpty(p.RevisionType) ? 3 : p.Rare && p.Rating > 74 ? 2 : 1).ToList();
+				Assert.Equal(tiers.OrderByDescending(t => t), tiers);
+				Assert.True(pack.Count(p => p.Rare && p.Rating > 74) >= 3);
+				for (int j = 1; j < pack.Count; j++)
+					if (tiers[j] == tiers[j - 1])
+						Assert.True(pack[j - 1].Rating >= pack[j].Rating);
+			}
+		}
+	}
+}
