@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Runtime.InteropServices;
+using ServerStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	/// <summary>
+	/// The server stand-in, started once in this process on a free port and set as the proxy of
+	/// every HttpClient, its authority trusted through SSL_CERT_FILE.
+	/// </summary>
+	public static class TestServer
+	{
+		public static readonly string Files = Path.Combine(AppData.Home, "server-files");
+		static readonly Lazy<Site> site = new Lazy<Site>(Start);
+
+		public static Site Site { get { return site.Value; } }
+
+		[DllImport("libc", EntryPoint = "setenv")]
+		static extern int SetNativeEnvironment(string name, string value, int overwrite);
+
+		static Site Start()
+		{
+			Directory.CreateDirectory(Files);
+			File.Copy(Path.Combine(AppContext.BaseDirectory, "Assets", "configuration.json"), Path.Combine(Files, "configuration.json"), true);
+			var started = new Site(Path.Combine(AppContext.BaseDirectory, "seed.json"), Files);
+			var authority = Path.Combine(AppData.Home, "authority.pem");
+			var proxy = new Proxy(started, 0, authority);
+			proxy.Start();
+			SetNativeEnvironment("SSL_CERT_FILE", authority, 1);
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + proxy.Port);
+			return started;
+		}
+	}
+}
