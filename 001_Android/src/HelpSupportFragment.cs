@@ -1,4 +1,5 @@
 using Android.App;
+using Android.Content;
 using Android.Net;
 using Android.OS;
 using Android.Support.V4.Widget;
@@ -8,12 +9,25 @@ using Android.Widget;
 namespace Android
 {
     /// <summary>
-    /// Has no base class or members, so it cannot be shown as a fragment as it stands.
+    /// Help and support page whose link opens the support site in whatever app handles an
+    /// ActionView intent for the URI.
     /// </summary>
-    public class HelpSupportFragment
+    public class HelpSupportFragment : BaseFragment
     {
         public HelpSupportFragment ()
         {
+        }
+
+        public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            View v = inflater.Inflate (Resource.Layout.HelpSupportLayout, container, false);
+
+            v.FindViewById (Resource.Id.SupportLink).Click += delegate {
+                Android.Net.Uri uri = Android.Net.Uri.Parse ("http://www.appmaker.example/support");
+                StartActivity (new Intent (Intent.ActionView, uri));
+            };
+
+            return v;
         }
     }
 }

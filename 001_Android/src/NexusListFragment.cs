@@ -54,11 +54,11 @@ namespace Android
             {
                 switch (_currentPlatform)
                 {
-                    case NexusPlatform.XBLive:
+                    case NexusPlatform.XBL:
                         return _xbliveLeaderboards;
-                    case NexusPlatform.PlayStation:
+                    case NexusPlatform.PSN:
                         return _psnLeaderboards;
-                    case NexusPlatform.Origin:
+                    case NexusPlatform.PC:
                         return _originLeaderboards;
                     case NexusPlatform.All:
                         return _allLeaderboards;
@@ -70,13 +70,13 @@ namespace Android
             {
                 switch (_currentPlatform)
                 {
-                    case NexusPlatform.XBLive:
+                    case NexusPlatform.XBL:
                         _xbliveLeaderboards = value;
                         break;
-                    case NexusPlatform.PlayStation:
+                    case NexusPlatform.PSN:
                         _psnLeaderboards = value;
                         break;
-                    case NexusPlatform.Origin:
+                    case NexusPlatform.PC:
                         _originLeaderboards = value;
                         break;
                     case NexusPlatform.All:
@@ -94,9 +94,9 @@ namespace Android
             psnButton = view.FindViewById<FontedButton>(Resource.Id.ps_tab);
             _originButton = view.FindViewById<FontedButton>(Resource.Id.origin_tab);
             _allButton = view.FindViewById<FontedButton>(Resource.Id.all_tab);
-            _xbliveButton.Click += (sender, e) => TabClicked(NexusPlatform.XBLive);
-            psnButton.Click += (sender, e) => TabClicked(NexusPlatform.PlayStation);
-            _originButton.Click += (sender, e) => TabClicked(NexusPlatform.Origin);
+            _xbliveButton.Click += (sender, e) => TabClicked(NexusPlatform.XBL);
+            psnButton.Click += (sender, e) => TabClicked(NexusPlatform.PSN);
+            _originButton.Click += (sender, e) => TabClicked(NexusPlatform.PC);
             _allButton.Click += (sender, e) => TabClicked(NexusPlatform.All);
 
             _xbliveLine = view.FindViewById<View>(Resource.Id.xblive_line); 
@@ -172,14 +172,14 @@ namespace Android
             var defaultColor = Resources.GetColor(Resource.Drawable.nexus_darkgray);
             var lineUnselect = Resources.GetColor(Resource.Drawable.cool_blue);
 
-            _xbliveButton.SetTextColor(_currentPlatform == NexusPlatform.XBLive ? selectedColor : defaultColor);
-            _xbliveLine.SetBackgroundColor(_currentPlatform == NexusPlatform.XBLive ? selectedColor : lineUnselect);
+            _xbliveButton.SetTextColor(_currentPlatform == NexusPlatform.XBL ? selectedColor : defaultColor);
+            _xbliveLine.SetBackgroundColor(_currentPlatform == NexusPlatform.XBL ? selectedColor : lineUnselect);
 
-            psnButton.SetTextColor(_currentPlatform == NexusPlatform.PlayStation ? selectedColor : defaultColor);
-            _weekLine.SetBackgroundColor(_currentPlatform == NexusPlatform.PlayStation ? selectedColor : lineUnselect);
+            psnButton.SetTextColor(_currentPlatform == NexusPlatform.PSN ? selectedColor : defaultColor);
+            _weekLine.SetBackgroundColor(_currentPlatform == NexusPlatform.PSN ? selectedColor : lineUnselect);
 
-            _originButton.SetTextColor(_currentPlatform == NexusPlatform.Origin ? selectedColor : defaultColor);
-            _originLine.SetBackgroundColor(_currentPlatform == NexusPlatform.Origin ? selectedColor : lineUnselect);
+            _originButton.SetTextColor(_currentPlatform == NexusPlatform.PC ? selectedColor : defaultColor);
+            _originLine.SetBackgroundColor(_currentPlatform == NexusPlatform.PC ? selectedColor : lineUnselect);
 
             _allButton.SetTextColor(_currentPlatform == NexusPlatform.All ? selectedColor : defaultColor);
             _allLine.SetBackgroundColor(_currentPlatform == NexusPlatform.All ? selectedColor : lineUnselect);

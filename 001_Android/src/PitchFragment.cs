@@ -83,17 +83,17 @@ namespace Android
             if (CurrentSquad == null)
                 CurrentSquad = new Squad (new Formation3412 ());
 
-            Cards.Add (Squad.FieldSlots.ST, GeneratePitchCardFragment (Squad.FieldSlots.ST));
-            Cards.Add (Squad.FieldSlots.RF, GeneratePitchCardFragment (Squad.FieldSlots.RF));
-            Cards.Add (Squad.FieldSlots.LF, GeneratePitchCardFragment (Squad.FieldSlots.LF));
-            Cards.Add (Squad.FieldSlots.RM, GeneratePitchCardFragment (Squad.FieldSlots.RM));
-            Cards.Add (Squad.FieldSlots.RCM, GeneratePitchCardFragment (Squad.FieldSlots.RCM));
-            Cards.Add (Squad.FieldSlots.LCM, GeneratePitchCardFragment (Squad.FieldSlots.LCM));
-            Cards.Add (Squad.FieldSlots.LM, GeneratePitchCardFragment (Squad.FieldSlots.LM));
-            Cards.Add (Squad.FieldSlots.RCB, GeneratePitchCardFragment (Squad.FieldSlots.RCB));
-            Cards.Add (Squad.FieldSlots.CB, GeneratePitchCardFragment (Squad.FieldSlots.CB));
-            Cards.Add (Squad.FieldSlots.LCB, GeneratePitchCardFragment (Squad.FieldSlots.LCB));
-            Cards.Add (Squad.FieldSlots.GK, GeneratePitchCardFragment (Squad.FieldSlots.GK));
+            Cards.Add (Squad.FieldSlots.ONE, GeneratePitchCardFragment (Squad.FieldSlots.ONE));
+            Cards.Add (Squad.FieldSlots.TWO, GeneratePitchCardFragment (Squad.FieldSlots.TWO));
+            Cards.Add (Squad.FieldSlots.THREE, GeneratePitchCardFragment (Squad.FieldSlots.THREE));
+            Cards.Add (Squad.FieldSlots.FOUR, GeneratePitchCardFragment (Squad.FieldSlots.FOUR));
+            Cards.Add (Squad.FieldSlots.FIVE, GeneratePitchCardFragment (Squad.FieldSlots.FIVE));
+            Cards.Add (Squad.FieldSlots.SIX, GeneratePitchCardFragment (Squad.FieldSlots.SIX));
+            Cards.Add (Squad.FieldSlots.SEVEN, GeneratePitchCardFragment (Squad.FieldSlots.SEVEN));
+            Cards.Add (Squad.FieldSlots.EIGHT, GeneratePitchCardFragment (Squad.FieldSlots.EIGHT));
+            Cards.Add (Squad.FieldSlots.NINE, GeneratePitchCardFragment (Squad.FieldSlots.NINE));
+            Cards.Add (Squad.FieldSlots.TEN, GeneratePitchCardFragment (Squad.FieldSlots.TEN));
+            Cards.Add (Squad.FieldSlots.ELEVEN, GeneratePitchCardFragment (Squad.FieldSlots.ELEVEN));
 
             Cards.Values.ToList ().ForEach (x => {
                 Activity.SupportFragmentManager.BeginTransaction ().Add (Resource.Id.PitchLayout, x).Commit ();

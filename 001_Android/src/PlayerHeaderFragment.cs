@@ -157,7 +157,7 @@ namespace Android
 		{
 			if ((Activity as BaseActivity).IsConnected) 
 			{
-				var priceResponse = await PriceService.GetPrices(_player.Id);
+				var priceResponse = await PriceService.PriceClient.GetPlayerPrice(_player.Id);
 
 				// The fragment may have been detached while the request ran. Without this check
 				// the Activity call below would fail.

@@ -206,6 +206,7 @@ namespace Android
 					layout.Click += delegate {
 						helpDialog.Dismiss();
 					};
+					helpDialog.Show();
 
 					prefs.Edit().PutBoolean ("firstRunPlayerList", false).Commit ();
 				}

@@ -139,9 +139,9 @@ namespace Android
 
 					// Any response other than the three handled ones leaves the status text
 					// unchanged, but the progress dialog is still hidden.
-					if (response == UserService.LoginResponses.ServerError)
+					if (response == UserService.LoginResponses.Error)
 						_status.Text = "There was an error with Alvenix. Please try again in a few minutes.";
-					else if (response == UserService.LoginResponses.WrongCredentials)
+					else if (response == UserService.LoginResponses.IncorrectUsernameOrPassword)
 						_status.Text = "Your username or password was incorrect";
 					else if (response == UserService.LoginResponses.Success)
 					{

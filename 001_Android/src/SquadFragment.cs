@@ -14,7 +14,7 @@ using Android.Text;
 using Android.Graphics;
 using Android.Net;
 
-using Settings = Common.Settings;
+using Settings = Common.SettingsManager;
 using Common;
 
 namespace Android
@@ -125,7 +125,7 @@ namespace Android
 						// handler gets the same one even if the fragment is detached while the
 						// save is awaited.
 						var act = Activity;
-						var response = await VoteService.Save(ConfigurationManager.CurrentGameVersion.SquadContentTypeId, _squad.Id, VoteService.Directions.Vote);
+						var response = await VoteService.Save(ConfigurationManager.CurrentGameVersion.SquadContentTypeId, _squad.Id, VoteService.Directions.Up);
 						VoteService.HandleResponseAndroid(act, response);
 					});
 					break;
@@ -133,7 +133,7 @@ namespace Android
 					Task.Run( async() => {
 						var act = Activity;
 						// The downvote item sends Unvote, not a separate negative vote.
-						var response = await VoteService.Save(ConfigurationManager.CurrentGameVersion.SquadContentTypeId, _squad.Id, VoteService.Directions.Unvote);
+						var response = await VoteService.Save(ConfigurationManager.CurrentGameVersion.SquadContentTypeId, _squad.Id, VoteService.Directions.Down);
 						VoteService.HandleResponseAndroid(act, response);
 					});
 					break;

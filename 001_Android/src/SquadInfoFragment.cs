@@ -156,7 +156,7 @@ namespace Android
                         // An empty username leaves the row blank and not clickable.
                         if (username != string.Empty)
                         {
-                            var profile = UserService.GetProfile(username);
+                            var profile = await UserService.GetProfile(username);
 
                             if (Activity != null)
                             {

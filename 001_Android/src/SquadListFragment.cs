@@ -15,7 +15,7 @@ using Android.Text;
 using Android.Graphics;
 using Android.Support.V4.Widget;
 
-using Settings = Common.Settings;
+using Settings = Common.SettingsManager;
 using Common;
 using Newtonsoft.Json;
 using System.Net.Http;

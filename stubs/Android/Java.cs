@@ -3,7 +3,7 @@ using System;
 
 namespace Java.Lang
 {
-	public class Object : IDisposable
+	public class Object : Android.Runtime.IJavaObject
 	{
 		public IntPtr Handle { get; private set; }
 
@@ -14,6 +14,14 @@ namespace Java.Lang
 		protected Object(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer)
 		{
 			Handle = javaReference;
+		}
+
+		protected virtual IntPtr ThresholdClass { get { return IntPtr.Zero; } }
+		protected virtual Type ThresholdType { get { return GetType(); } }
+
+		protected void SetHandle(IntPtr value, Android.Runtime.JniHandleOwnership transfer)
+		{
+			Handle = value;
 		}
 
 		public void Dispose()
