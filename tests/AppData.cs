@@ -21,7 +21,7 @@ namespace Tests
 		[ModuleInitializer]
 		internal static void UseTemporaryHome()
 		{
-			Directory.CreateDirectory(Home);
+			Directory.CreateDirectory(Path.Combine(Home, "Documents"));
 			Environment.SetEnvironmentVariable("HOME", Home);
 		}
 

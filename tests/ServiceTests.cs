@@ -191,11 +191,10 @@ namespace Tests
 		[Fact]
 		public void ANewRevisionDownloadsItsFilesAndTheUpdateIsApplied()
 		{
-			var update = new ConfigurationManager.Database { Players = { } };
 			Directory.CreateDirectory(Path.Combine(TestServer.Files, "database"));
 			using (var file = File.Create(Path.Combine(TestServer.Files, "database", "update1.bin")))
 				Serializer.Serialize(file, new ConfigurationManager.Database {
-					Players = new System.Collections.Generic.List<Player> { new Player { Id = 38, PlayerId = 38, RevisionId = 1, FirstName = "New", LastName = "Signing", FullName = "New Signing", ShortName = "Signing", Rating = 76, Position = "CB" } }
+					Players = new System.Collections.Generic.List<Player> { new Player { Id = 38, PlayerId = 38, RevisionId = 1, FirstName = "New", LastName = "Signing", FullName = "New Signing", ShortName = "Signing", Rating = 76, Position = "CB", NationId = 1, ClubId = 1, LeagueId = 1 } }
 				});
 			var config = File.ReadAllText(Path.Combine(TestServer.Files, "configuration.json"));
 			File.WriteAllText(Path.Combine(TestServer.Files, "configuration.json"), config.Replace("\"Revision\": 1", "\"Revision\": 2")
@@ -203,6 +202,7 @@ namespace Tests
 			try {
 				string toast = null;
 				var shown = new ManualResetEventSlim();
+				ConfigurationManager.StopCheckForNewConfiguration();
 				ConfigurationManager.StartCheckForNewConfiguration(message => { toast = message; shown.Set(); });
 				Assert.True(shown.Wait(TimeSpan.FromSeconds(20)));
 				ConfigurationManager.StopCheckForNewConfiguration();

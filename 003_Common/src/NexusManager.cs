@@ -23,12 +23,13 @@ namespace Common
 		}
 
 		/// <summary>
-		/// Loads the first page of every platform's leaderboard; runs off the UI thread.
+		/// Loads the first page of every platform's leaderboard in place of what was loaded;
+		/// runs off the UI thread.
 		/// </summary>
 		public static void Initialize()
 		{
 			foreach (var platform in Platforms)
-				Append(platform, NexusService.GetLeaderboard(platform).Result, null);
+				Append(platform, NexusService.GetLeaderboard(platform).Result, null, true);
 		}
 
 		public static List<NexusUser> GetLeaderboard(NexusPlatform platform)
@@ -48,13 +49,15 @@ namespace Common
 					return;
 			}
 			var page = await NexusService.GetLeaderboard(next);
-			Append(platform, page, onUpdated);
+			Append(platform, page, onUpdated, false);
 		}
 
-		static void Append(NexusPlatform platform, Tuple<List<NexusUser>, string, string> page, Action onUpdated)
+		static void Append(NexusPlatform platform, Tuple<List<NexusUser>, string, string> page, Action onUpdated, bool firstPage)
 		{
 			new Handler(Looper.MainLooper).Post(() => {
 				if (page != null) {
+					if (firstPage)
+						Leaderboards[platform].Clear();
 					Leaderboards[platform].AddRange(page.Item1);
 					NextUrls[platform] = page.Item2;
 				}

@@ -12,6 +12,8 @@ namespace Android.OS
 	public class Looper
 	{
 		public static Looper MainLooper { get; } = new Looper();
+		/// <summary>Exceptions that escaped an action on the UI thread, for the device to show.</summary>
+		public static readonly List<Exception> Errors = new List<Exception>();
 
 		readonly Queue<Action> queue = new Queue<Action>();
 		readonly List<Tuple<DateTime, Action>> delayed = new List<Tuple<DateTime, Action>>();
@@ -54,6 +56,8 @@ namespace Android.OS
 					action();
 				} catch (Exception ex) {
 					Console.Error.WriteLine("Uncaught exception on the UI thread: " + ex);
+					lock (Errors)
+						Errors.Add(ex);
 				} finally {
 					lock (queue) {
 						running--;

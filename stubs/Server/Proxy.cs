@@ -13,6 +13,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace ServerStandIn
@@ -100,7 +101,7 @@ namespace ServerStandIn
 					} catch (SocketException) {
 						return;
 					}
-					_ = Task.Run(() => Serve(client));
+					new Thread(() => Serve(client)) { IsBackground = true }.Start();
 				}
 			});
 		}
@@ -110,7 +111,8 @@ namespace ServerStandIn
 			listener.Stop();
 		}
 
-		async Task Serve(TcpClient client)
+		/// <summary>Answers the requests of one connection, on a thread of its own.</summary>
+		void Serve(TcpClient client)
 		{
 			using (client) {
 				try {
@@ -122,7 +124,7 @@ namespace ServerStandIn
 						var host = first.Path.Split(':')[0];
 						Write(stream, "HTTP/1.1 200 Connection Established\r\n\r\n");
 						var tls = new SslStream(stream);
-						await tls.AuthenticateAsServerAsync(CertificateFor(host));
+						tls.AuthenticateAsServer(CertificateFor(host));
 						stream = tls;
 						first = ReadRequest(stream, host);
 					}
