@@ -1,4 +1,5 @@
 using System.IO;
+using Common;
 using DeviceStandIn;
 using Xunit;
 
@@ -10,6 +11,9 @@ namespace Tests
 		public static Device Install()
 		{
 			Assert.NotNull(TestServer.Site);
+			TestServer.Site.Failing = false;
+			if (UserService.IsLoggedIn)
+				UserService.LogOut().Wait();
 			var documents = Path.Combine(AppData.Home, "Documents");
 			Directory.Delete(documents, true);
 			Directory.CreateDirectory(documents);
@@ -26,5 +30,16 @@ namespace Tests
 			device.Run("tap helpLayout");
 			return device;
 		}
+
+		/// <summary>Signs in from the side menu.</summary>
+		public static string SignIn(Device device, string username = "kade", string password = "goal123")
+		{
+			device.Run("drawer");
+			device.Run("item left_drawer 1");
+			device.Run("type username " + username);
+			device.Run("type password " + password);
+			return device.Run("go password");
+		}
 	}
 }
+

@@ -119,8 +119,7 @@ namespace Android
 		}
 
 		/// <summary>
-		/// Opens the screen of a side menu entry; entries start at 1, after the header. Screens
-		/// opened from the menu start a new back stack.
+		/// Opens the screen of a side menu entry; entries start at 1, after the header.
 		/// </summary>
 		public void SelectGroupItem(int groupPosition)
 		{
@@ -170,10 +169,17 @@ namespace Android
 				break;
 			}
 
+			// The first screen is the root; the others open over it, so that back, and the
+			// screens that close themselves, return to it.
+			bool root = SupportFragmentManager.Fragments.Count == 0;
 			for (int i = SupportFragmentManager.BackStackEntryCount; i > 0; i--)
 				SupportFragmentManager.PopBackStack();
-			SupportActionBar.Title = title;
-			SupportFragmentManager.BeginTransaction().Replace(Resource.Id.content_frame, fragment).Commit();
+			if (root) {
+				SupportActionBar.Title = title;
+				SupportFragmentManager.BeginTransaction().Replace(Resource.Id.content_frame, fragment).Commit();
+			} else {
+				AddFragmentToStack(fragment, title);
+			}
 		}
 
 		async void SignOut()

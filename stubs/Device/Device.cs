@@ -73,7 +73,19 @@ namespace DeviceStandIn
 				});
 			}
 			WaitIdle();
-			return (error == null ? "" : "error: " + error + "\n") + Screen();
+			return (error == null ? "" : "error: " + error + "\n") + Screen() + (command.Trim() == "menu" ? Menu() : "");
+		}
+
+		/// <summary>The options menu: each visible item's title and id.</summary>
+		string Menu()
+		{
+			var text = new StringBuilder("-- menu --\n");
+			Looper.MainLooper.Send(() => {
+				var activity = Activity.Current;
+				foreach (MenuItem item in activity.OptionsMenu.Items.Where(i => i.IsVisible))
+					text.AppendLine("  " + item.Title + " (" + activity.Resources.IdName(item.ItemId) + ")");
+			});
+			return text.ToString();
 		}
 
 		string Execute(string verb, string rest)
@@ -82,9 +94,16 @@ namespace DeviceStandIn
 			var args = rest.Split(new[] { ' ' }, 2);
 			switch (verb) {
 			case "tap":
-				return Find(rest).PerformClick() ? null : rest + " does nothing when tapped";
+				// A touch that the view doesn't handle goes to the parent that does.
+				for (var view = Find(rest); view != null; view = view.Parent)
+					if (view.PerformClick())
+						return null;
+				return rest + " does nothing when tapped";
 			case "longtap":
-				return Find(rest).PerformLongClick() ? null : rest + " does nothing when long-pressed";
+				for (var view = Find(rest); view != null; view = view.Parent)
+					if (view.PerformLongClick())
+						return null;
+				return rest + " does nothing when long-pressed";
 			case "type": {
 					var field = (TextView)Find(args[0]);
 					field.RequestFocus();
