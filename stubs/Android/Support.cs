@@ -98,17 +98,23 @@ namespace Android.Support.V4.App
 		{
 			var menu = new Menu();
 			OnCreateOptionsMenu(menu);
-			foreach (var fragment in SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu && f.View != null))
+			foreach (var fragment in MenuFragments())
 				fragment.OnCreateOptionsMenu(menu, MenuInflater);
 			typeof(Android.App.Activity).GetProperty("OptionsMenu").SetValue(this, menu);
 		}
 
 		public override bool OnOptionsItemSelected(IMenuItem item)
 		{
-			foreach (var fragment in SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu && f.View != null).ToList())
+			foreach (var fragment in MenuFragments())
 				if (fragment.OnOptionsItemSelected(item))
 					return true;
 			return base.OnOptionsItemSelected(item);
+		}
+
+		/// <summary>The fragments with an options menu whose views are on screen.</summary>
+		List<Fragment> MenuFragments()
+		{
+			return SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu && f.View != null && ContentView.Find(v => v == f.View) != null).ToList();
 		}
 	}
 
@@ -190,7 +196,11 @@ namespace Android.Support.V4.App
 			fragment.OnResume();
 		}
 
-		/// <summary>Takes the fragment off the screen, with those inside its view; kept ones stay attached.</summary>
+		/// <summary>
+		/// Takes the fragment off the screen; kept ones (on the back stack) stay attached. Fragments
+		/// added into containers inside its view stay added, as on Android, until their container
+		/// is used again.
+		/// </summary>
 		void Remove(Fragment fragment, bool keep)
 		{
 			if (!fragments.Remove(fragment))
@@ -198,8 +208,6 @@ namespace Android.Support.V4.App
 			fragment.OnPause();
 			var view = fragment.View;
 			if (view != null) {
-				foreach (var inner in fragments.Where(f => view.FindViewById(f.ContainerId) != null && view.Find(v => v == f.View) != null).ToList())
-					Remove(inner, false);
 				if (view.Parent != null)
 					view.Parent.RemoveView(view);
 				fragment.OnDestroyView();

@@ -316,7 +316,9 @@ namespace DeviceStandIn
 				return;
 			var line = Describe(view);
 			var id = Android.Content.Res.Resources.Instance.IdName(view.Id);
-			bool shown = id != null || line != "";
+			// Empty text and image views are left out; an empty text field is shown.
+			bool empty = line == "" && (view is ImageView || view is TextView);
+			bool shown = !empty && (id != null || line != "");
 			if (shown)
 				text.AppendLine(new string(' ', depth * 2) + view.GetType().Name + (id == null ? "" : " #" + id) + line);
 			int inner = shown ? depth + 1 : depth;
