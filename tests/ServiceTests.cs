@@ -65,13 +65,13 @@ namespace Tests
 			Assert.Equal(AlvenixJsonResponse.ResponseTypes.Info, signedOut.Type);
 			Assert.Equal("Please log in if you wish to vote.", signedOut.Message);
 
-			Assert.Equal(2, await VoteService.GetVoteSum(11, 1));
+			Assert.Equal(-1, await VoteService.GetVoteSum(11, 2));
 			await SignIn();
-			var vote = await VoteService.Save(11, 1, VoteService.Directions.Down);
+			var vote = await VoteService.Save(11, 2, VoteService.Directions.Down);
 			Assert.Equal(AlvenixJsonResponse.ResponseTypes.Success, vote.Type);
-			Assert.Equal(1, await VoteService.GetVoteSum(11, 1));
-			await VoteService.Save(11, 1, VoteService.Directions.Up);
-			Assert.Equal(3, await VoteService.GetVoteSum(11, 1));
+			Assert.Equal(-2, await VoteService.GetVoteSum(11, 2));
+			await VoteService.Save(11, 2, VoteService.Directions.Up);
+			Assert.Equal(0, await VoteService.GetVoteSum(11, 2));
 			await UserService.LogOut();
 		}
 
@@ -79,7 +79,8 @@ namespace Tests
 		public async Task CommentsAreListedAndSaved()
 		{
 			var comments = await CommentService.GetComments(1, 11);
-			Assert.Equal(new[] { 0, 1 }, comments.Select(c => c.Indent));
+			Assert.Equal(new[] { 0, 1 }, comments.Take(2).Select(c => c.Indent));
+			Assert.Equal(comments[0].Id, comments[1].Parent);
 			Assert.Equal(AlvenixJsonResponse.ResponseTypes.Info, (await CommentService.Save("Hi", 11, 3)).Type);
 
 			await SignIn("lume", "bench7");

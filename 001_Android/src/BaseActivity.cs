@@ -178,7 +178,8 @@ namespace Android
 				SupportActionBar.Title = title;
 				SupportFragmentManager.BeginTransaction().Replace(Resource.Id.content_frame, fragment).Commit();
 			} else {
-				AddFragmentToStack(fragment, title);
+				// After the pops, which run posted, so that the root's title doesn't come last.
+				new Handler().Post(() => AddFragmentToStack(fragment, title));
 			}
 		}
 
