@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using Common;
 using DeviceStandIn;
@@ -29,6 +31,27 @@ namespace Tests
 			Assert.Contains("== Player List ==", device.Run("tap btnTermsAgree"));
 			device.Run("tap helpLayout");
 			return device;
+		}
+
+		/// <summary>Starts the app again in a process of its own, as the start command does, and runs the commands.</summary>
+		public static string RunInNewProcess(params string[] commands)
+		{
+			var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Device.dll")) {
+				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+			};
+			start.Environment["HOME"] = AppData.Home;
+			start.Environment["http_proxy"] = start.Environment["https_proxy"] = "http://127.0.0.1:" + TestServer.Port;
+			start.Environment["SSL_CERT_FILE"] = TestServer.Authority;
+			using (var process = Process.Start(start)) {
+				process.ErrorDataReceived += (s, e) => { };
+				process.BeginErrorReadLine();
+				foreach (var command in commands)
+					process.StandardInput.WriteLine(command);
+				process.StandardInput.Close();
+				var output = process.StandardOutput.ReadToEnd();
+				Assert.True(process.WaitForExit(60000));
+				return output;
+			}
 		}
 
 		/// <summary>Signs in from the side menu.</summary>

@@ -20,6 +20,8 @@ namespace Tests
 		static readonly Lazy<Site> site = new Lazy<Site>(Start);
 
 		public static Site Site { get { return site.Value; } }
+		public static int Port { get; private set; }
+		public static string Authority { get { return Path.Combine(AppData.Home, "authority.pem"); } }
 
 		[DllImport("libc", EntryPoint = "setenv")]
 		static extern int SetNativeEnvironment(string name, string value, int overwrite);
@@ -29,11 +31,11 @@ namespace Tests
 			Directory.CreateDirectory(Files);
 			File.Copy(Path.Combine(AppContext.BaseDirectory, "Assets", "configuration.json"), Path.Combine(Files, "configuration.json"), true);
 			var started = new Site(Path.Combine(AppContext.BaseDirectory, "seed.json"), Files);
-			var authority = Path.Combine(AppData.Home, "authority.pem");
-			var proxy = new Proxy(started, 0, authority);
+			var proxy = new Proxy(started, 0, Authority);
 			proxy.Start();
-			SetNativeEnvironment("SSL_CERT_FILE", authority, 1);
-			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + proxy.Port);
+			Port = proxy.Port;
+			SetNativeEnvironment("SSL_CERT_FILE", Authority, 1);
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + Port);
 			return started;
 		}
 	}

@@ -317,7 +317,7 @@ namespace DeviceStandIn
 			var line = Describe(view);
 			var id = Android.Content.Res.Resources.Instance.IdName(view.Id);
 			// Empty text and image views are left out; an empty text field is shown.
-			bool empty = line == "" && (view is ImageView || view is TextView);
+			bool empty = line == "" && (view is ImageView || view is TextView) && !view.HasClickHandler;
 			bool shown = !empty && (id != null || line != "");
 			if (shown)
 				text.AppendLine(new string(' ', depth * 2) + view.GetType().Name + (id == null ? "" : " #" + id) + line);
