@@ -343,8 +343,12 @@ namespace DeviceStandIn
 			if (picker != null)
 				return picker.DisplayedValues == null ? " " + picker.Value : " [" + string.Join(", ", picker.DisplayedValues) + "] = " + (picker.Value >= 0 && picker.Value < picker.DisplayedValues.Length ? picker.DisplayedValues[picker.Value] : "?");
 			var textView = view as TextView;
-			if (textView != null)
-				return textView.Text == "" ? (view is EditText ? " \"\"" : "") : " \"" + textView.Text + "\"";
+			if (textView != null) {
+				// A coloured box around a text is part of what it says: a winner, a stat's band.
+				var box = view.Background as Android.Graphics.Drawables.ColorDrawable;
+				var background = box == null ? "" : " (background " + box.Color + ")";
+				return (textView.Text == "" ? (view is EditText ? " \"\"" : "") : " \"" + textView.Text + "\"") + background;
+			}
 			var image = view as ImageView;
 			if (image != null && image.Shown != null)
 				return " [image: " + image.Shown + "]";
