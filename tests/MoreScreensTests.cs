@@ -1,0 +1,89 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	public class MoreScreensTests
+	{
+		static DeviceStandIn.Device Open(int entry)
+		{
+			var device = AppDevice.Started();
+			device.Run("drawer");
+			device.Run("item left_drawer " + entry);
+			return device;
+		}
+
+		[Fact]
+		public void PackOpenerDrawsTwelvePlayers()
+		{
+			var device = Open(7);
+			var pack = device.Run("tap OpenButton");
+			Assert.Contains("[11] ", pack);
+			Assert.DoesNotContain("[12] ", pack);
+			Assert.Contains("== Player Info ==", device.Run("item main_list 0"));
+			device.Run("back");
+			device.Run("back");
+			Assert.Contains("ListView #main_list", device.Run("shake"));
+		}
+
+		[Fact]
+		public void NewsListsTheFeedAndOpensItsLinks()
+		{
+			var device = Open(6);
+			Assert.Contains("ImageView #AckImageView [image: ack]", device.Run("screen"));
+			var news = device.Run("tap newsDialogLayout");
+			Assert.Contains("[0] Team of the Week 12 revealed | by Editor |", news);
+			Assert.Contains("browser: http://www.newssite.example/posts/draft-tips", device.Run("item newsListView 2"));
+			TestServer.Site.Failing = true;
+			var failed = device.Run("refresh NewsListSwipeLayout");
+			Assert.Contains("[0] Loading News failed, swipe down to try again", failed);
+			Assert.DoesNotContain("[1]", failed);
+		}
+
+		[Fact]
+		public void TaxCalculatorSplitsAPrice()
+		{
+			var device = Open(8);
+			var split = device.Run("type resultInputValue 10000");
+			Assert.Contains("#resultYouGet \"9,500\"", split);
+			Assert.Contains("#resultEAGets \"500\"", split);
+			Assert.Contains("#resultSellFor \"10,526\"", split);
+			Assert.Contains("#resultYouGet \"???\"", device.Run("type resultInputValue "));
+			device.Run("type resultInputValue 700");
+			Assert.Contains("#resultSellFor \"0\"", device.Run("tap resultClear"));
+		}
+
+		[Fact]
+		public void HelpAndSupportOpensTheSupportSite()
+		{
+			var device = Open(9);
+			Assert.Contains("== Help & Support ==", device.Run("screen"));
+			Assert.Contains("browser: http://www.appmaker.example/support", device.Run("tap SupportLink"));
+		}
+
+		[Fact]
+		public void TheRunningAppTakesANewConfigurationAndRegistersForPush()
+		{
+			AppDevice.Install();
+			var files = TestServer.Files;
+			var config = File.ReadAllText(Path.Combine(files, "configuration.json"));
+			Directory.CreateDirectory(Path.Combine(files, "files", "fut15"));
+			File.WriteAllBytes(Path.Combine(files, "files", "fut15", "level-left-gold.png"), File.ReadAllBytes(Path.Combine(System.AppContext.BaseDirectory, "Resources", "drawable", "icon.png")));
+			File.WriteAllText(Path.Combine(files, "configuration.json"), config.Replace("\"Revision\": 1", "\"Revision\": 3")
+				.Replace("\"AdditionalFiles\": []", "\"AdditionalFiles\": [{\"Name\": \"level-left-gold.png\", \"Type\": \"Image\", \"Version\": \"fut15\", \"Checksum\": \"3\"}]"));
+			try {
+				var run = AppDevice.RunInNewProcess("wait 2100", "tap btnTermsAgree", "wait 1500", "tap helpLayout");
+				Assert.Contains("toast: An update has been released", run);
+				var art = Path.Combine(AppData.Home, "Documents", "Alvenix", "Cache", "images", "fut15", "level-left-gold.png");
+				Assert.True(File.Exists(art));
+				Assert.Contains("[10] Emil Rask | Northbridge FC | Dunmark | 80 | CM | [image: character] | [image: " + art + "]", run);
+
+				var device = File.ReadAllText(Path.Combine(AppData.Home, "Documents", "android_id"));
+				Assert.Equal(2, TestServer.Site.PushRegistrations.Count(r => r.EndsWith("token=" + device)));
+			} finally {
+				File.WriteAllText(Path.Combine(files, "configuration.json"), config);
+			}
+		}
+	}
+}
