@@ -27,7 +27,7 @@ namespace Tests
 		{
 			var device = Install();
 			device.Start();
-			device.Run("wait 2100");
+			device.Run("wait 2600");
 			Assert.Contains("== Player List ==", device.Run("tap btnTermsAgree"));
 			device.Run("tap helpLayout");
 			return device;

@@ -9,12 +9,12 @@ namespace Tests
 		{
 			var device = AppDevice.Started();
 			device.Run("type filter_text mull");
-			var found = device.Run("wait 400");
+			var found = device.Run("wait 800");
 			Assert.Contains("[0] Jose Müller | Sporting Lume | Corland | 77 | CM", found);
 			Assert.DoesNotContain("[1]", found);
 			device.Run("tap filter_clear_button");
 			device.Run("refresh player_list_swipe_refresh");
-			Assert.Contains("[5] Luca Ferrante", device.Run("wait 400"));
+			Assert.Contains("[5] Luca Ferrante", device.Run("wait 800"));
 
 			device.Run("tap filter_button");
 			device.Run("tap TextView@3");

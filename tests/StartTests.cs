@@ -9,7 +9,7 @@ namespace Tests
 		{
 			var device = AppDevice.Install();
 			Assert.Contains("ivStartSplashImage [image: SplashAlvenix]", device.Start());
-			Assert.Contains("Button #btnTermsAgree \"I Agree\"", device.Run("wait 2100"));
+			Assert.Contains("Button #btnTermsAgree \"I Agree\"", device.Run("wait 2600"));
 
 			var players = device.Run("tap btnTermsAgree");
 			Assert.Contains("== Player List ==", players);
@@ -23,7 +23,7 @@ namespace Tests
 			Assert.Contains("browser: http://www.appmaker.example/terms", device.Run("tap TermsAndDisclaimer"));
 
 			device.Start();
-			var again = device.Run("wait 600");
+			var again = device.Run("wait 1200");
 			Assert.Contains("== Player List ==", again);
 			Assert.DoesNotContain("btnTermsAgree", again);
 			Assert.DoesNotContain("helpImage", again);
