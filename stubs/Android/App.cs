@@ -50,7 +50,7 @@ namespace Android.App
 		public bool IsFinishing { get; private set; }
 		public bool IsResumed { get; private set; }
 		public Window Window { get; } = new Window();
-		public IMenu OptionsMenu { get; private set; } = new Menu();
+		public IMenu OptionsMenu { get; protected set; } = new Menu();
 		public LayoutInflater LayoutInflater { get { return new LayoutInflater(this); } }
 		public MenuInflater MenuInflater { get { return new MenuInflater(this); } }
 
@@ -229,8 +229,6 @@ namespace Android.App
 		public Context Context { get; }
 		public View ContentView { get; private set; }
 		public string Title { get; protected set; }
-
-		public bool IsShowing { get { lock (Showing) return Showing.Contains(this); } }
 
 		public void SetTitle(string title)
 		{

@@ -162,35 +162,42 @@ namespace Android.Content.Res
 
 		public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics { WidthPixels = 1080, HeightPixels = 1920, Density = 3 };
 
-		static IEnumerable<FieldInfo> Fields(string kind)
+		static readonly Dictionary<string, Dictionary<string, int>> ids = new Dictionary<string, Dictionary<string, int>>(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>The constants of one kind of the Resource class ("Id", "drawable"…), read once.</summary>
+		static Dictionary<string, int> Ids(string kind)
 		{
-			var type = ResourceClass == null ? null : ResourceClass.GetNestedTypes().FirstOrDefault(t => string.Equals(t.Name, kind, StringComparison.OrdinalIgnoreCase));
-			return type == null ? new FieldInfo[0] : type.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int));
+			lock (ids) {
+				Dictionary<string, int> found;
+				if (!ids.TryGetValue(kind, out found)) {
+					var type = ResourceClass == null ? null : ResourceClass.GetNestedTypes().FirstOrDefault(t => string.Equals(t.Name, kind, StringComparison.OrdinalIgnoreCase));
+					ids[kind] = found = type == null ? new Dictionary<string, int>()
+						: type.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)).ToDictionary(f => f.Name, f => (int)f.GetValue(null));
+				}
+				return found;
+			}
 		}
 
 		/// <summary>The id of the named resource of that type ("drawable", "id"…), or 0.</summary>
 		public int GetIdentifier(string name, string defType, string defPackage)
 		{
-			var field = Fields(defType).FirstOrDefault(f => f.Name == name);
-			return field == null ? 0 : (int)field.GetValue(null);
+			int id;
+			return Ids(defType).TryGetValue(name, out id) ? id : 0;
 		}
 
 		/// <summary>The name of the resource with that id among the given kinds, e.g. "Layout".</summary>
 		public string GetResourceName(int id, params string[] kinds)
 		{
-			foreach (var kind in kinds) {
-				var field = Fields(kind).FirstOrDefault(f => (int)f.GetValue(null) == id);
-				if (field != null)
-					return field.Name;
-			}
-			throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+			var name = kinds.Select(kind => Ids(kind).FirstOrDefault(e => e.Value == id).Key).FirstOrDefault(n => n != null);
+			if (name == null)
+				throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+			return name;
 		}
 
 		/// <summary>The name of an id, or null.</summary>
 		public string IdName(int id)
 		{
-			var field = Fields("Id").FirstOrDefault(f => (int)f.GetValue(null) == id);
-			return field == null ? null : field.Name;
+			return Ids("Id").FirstOrDefault(e => e.Value == id).Key;
 		}
 
 		string Value(string name)

@@ -21,7 +21,6 @@ namespace Android.OS
 		int running;
 
 		public bool IsCurrentThread { get { return thread == Thread.CurrentThread; } }
-		public bool IsStarted { get { return thread != null; } }
 
 		/// <summary>Starts the UI thread, with a SynchronizationContext that posts to it.</summary>
 		public void StartMainThread()

@@ -100,7 +100,7 @@ namespace Android.Support.V4.App
 			OnCreateOptionsMenu(menu);
 			foreach (var fragment in MenuFragments())
 				fragment.OnCreateOptionsMenu(menu, MenuInflater);
-			typeof(Android.App.Activity).GetProperty("OptionsMenu").SetValue(this, menu);
+			OptionsMenu = menu;
 		}
 
 		public override bool OnOptionsItemSelected(IMenuItem item)

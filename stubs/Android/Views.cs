@@ -245,11 +245,6 @@ namespace Android.Views
 			{
 				return measureSpec & 0x3FFFFFFF;
 			}
-
-			public static int MakeMeasureSpec(int size, MeasureSpecMode mode)
-			{
-				return (size & 0x3FFFFFFF) | (int)mode;
-			}
 		}
 
 		public class LongClickEventArgs : EventArgs
@@ -425,7 +420,6 @@ namespace Android.Views
 	public interface IMenuItem
 	{
 		int ItemId { get; }
-		string TitleFormatted { get; }
 		bool IsVisible { get; }
 		IMenuItem SetVisible(bool visible);
 	}
@@ -443,7 +437,6 @@ namespace Android.Views
 	{
 		public int ItemId { get; set; }
 		public string Title { get; set; }
-		public string TitleFormatted { get { return Title; } }
 		public bool IsVisible { get; private set; } = true;
 
 		public IMenuItem SetVisible(bool visible)

@@ -140,7 +140,6 @@ namespace Android.Widget
 
 		/// <summary>What the view shows: a drawable's name, a URL or a file.</summary>
 		public string Shown { get; set; }
-		public int ImageAlpha { get; private set; } = 255;
 
 		public void SetImageDrawable(Drawable drawable)
 		{
@@ -163,7 +162,6 @@ namespace Android.Widget
 
 		public void SetAlpha(int alpha)
 		{
-			ImageAlpha = alpha;
 		}
 
 		public sealed class ScaleType : Java.Lang.Object
