@@ -156,6 +156,8 @@ namespace Tests
 			Assert.Equal(24, (await NexusService.GetLeaderboard(NexusPlatform.All)).Item1[0].NexusRank + 23);
 
 			NexusManager.Initialize();
+			// The pages are put in place on the UI thread, once a device test has started it.
+			Android.OS.Looper.MainLooper.Send(() => { });
 			var updated = new ManualResetEventSlim();
 			var board = NexusManager.GetLeaderboard(NexusPlatform.PC);
 			Assert.Equal(4, board.Count);
