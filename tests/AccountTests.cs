@@ -44,15 +44,22 @@ namespace Tests
 			Assert.Contains("TextView \"Lifetime Karma\"", mine);
 			Assert.Contains("#squad_list_name \"Old Guard\"", mine);
 			Assert.Contains("#squadName \"Old Guard\"", device.Run("tap squad_list_layout@2"));
-			device.Run("back");
+			Assert.Contains("== My Account ==", device.Run("back"));
 			Assert.Contains("#comment_list_item_comment \"Solid at the back.\"", device.Run("tap profile_comments_button"));
 
 			device.Run("drawer");
 			device.Run("item left_drawer 3");
 			device.Run("item player_list 2");
 			device.Run("tap commentsTab");
+			Assert.Contains("== Profile ==", device.Run("tap usernameText"));
+			Assert.Contains("== Player Info ==", device.Run("back"));
+			device.Run("tap commentsTab");
 			TestServer.Site.Failing = true;
 			Assert.Contains("#profile_username \"Network unavailable, please try again\"", device.Run("tap usernameText"));
+			device.Run("drawer");
+			var fromNested = device.Run("item left_drawer 9");
+			Assert.Contains("== Tax Calculator ==", fromNested);
+			Assert.DoesNotContain("error:", fromNested);
 		}
 	}
 }

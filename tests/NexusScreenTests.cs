@@ -42,7 +42,8 @@ namespace Tests
 			Assert.Contains("#etUsername1 \"Stormfront\"", device.Run("menu Compare"));
 			device.Run("type etUsername2 Lagspike");
 			var rows = device.Run("go etUsername2");
-			Assert.Contains("TextView \"1590\" (background #5033cc33)\n      TextView \"1120\"\n", rows);
+			Assert.Contains("TextView \"1,590\" (background #5033cc33)\n      TextView \"1,120\"\n", rows);
+			Assert.Contains("TextView \"Win %\"\n      TextView \"66.67\" (background #5033cc33)\n      TextView \"37.78\"\n", rows);
 			Assert.Contains("TextView \"Losses\"\n      TextView \"45\"\n      TextView \"78\" (background #5033cc33)", rows);
 
 			device.Run("type etUsername2 nobody");

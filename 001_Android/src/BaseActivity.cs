@@ -14,6 +14,7 @@ using Android.Norsarex.Customviews.AnimatedExpandableListView;
 using Common;
 using Xamarin.Auth;
 using Fragment = Android.Support.V4.App.Fragment;
+using FragmentManager = Android.Support.V4.App.FragmentManager;
 
 namespace Android
 {
@@ -66,6 +67,7 @@ namespace Android
 			_drawerList.SetAdapter(_drawerAdapter);
 			_drawerList.GroupClick += (sender, e) => SelectGroupItem(e.GroupPosition);
 			SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+			SupportFragmentManager.BackStackChanged += OnBackStackChanged;
 
 			UserService.UserLoggedIn += OnUserChanged;
 			UserService.UserLoggedOut += OnUserChanged;
@@ -106,6 +108,14 @@ namespace Android
 			var account = AccountStore.Create(this).FindAccountsForService(AccountService).FirstOrDefault();
 			if (account != null && !UserService.IsLoggedIn)
 				await UserService.LogIn(account.Username, account.Properties["pw"]);
+		}
+
+		/// <summary>The title of the top entry is the name it was added under; root screens set their own.</summary>
+		void OnBackStackChanged(object sender, EventArgs e)
+		{
+			int count = SupportFragmentManager.BackStackEntryCount;
+			if (count > 0 && SupportFragmentManager.GetBackStackEntryAt(count - 1).Name != null)
+				SupportActionBar.Title = SupportFragmentManager.GetBackStackEntryAt(count - 1).Name;
 		}
 
 		void OnUserChanged(object sender, EventArgs e)
@@ -170,25 +180,25 @@ namespace Android
 			}
 
 			// The first screen is the root; the others open over it, so that back, and the
-			// screens that close themselves, return to it.
+			// screens that close themselves, return to it. The stack is popped in one step.
 			bool root = SupportFragmentManager.Fragments.Count == 0;
-			for (int i = SupportFragmentManager.BackStackEntryCount; i > 0; i--)
-				SupportFragmentManager.PopBackStack();
+			SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 			if (root) {
 				SupportActionBar.Title = title;
 				SupportFragmentManager.BeginTransaction().Replace(Resource.Id.content_frame, fragment).Commit();
 			} else {
-				// After the pops, which run posted, so that the root's title doesn't come last.
-				new Handler().Post(() => AddFragmentToStack(fragment, title));
+				AddFragmentToStack(fragment, title);
 			}
 		}
 
+		/// <summary>The saved account is forgotten only when the session has ended.</summary>
 		async void SignOut()
 		{
+			if (await UserService.LogOut() != UserService.LogOutResponses.Success)
+				return;
 			var store = AccountStore.Create(this);
 			foreach (var account in store.FindAccountsForService(AccountService).ToList())
 				store.Delete(account, AccountService);
-			await UserService.LogOut();
 		}
 
 		public void AddFragmentToStack(Fragment fragment, string title = null)

@@ -195,11 +195,11 @@ namespace Android
             var scoreFactor = Convert.ToInt32((Resources.DisplayMetrics.WidthPixels) * 0.30);
             var titleView = CreateTextLayout(translationFactor, GravityFlags.Right, comparison.Title, false);
             parentLayout.AddView(titleView);
-            var scoreView1 = CreateTextLayout(scoreFactor, GravityFlags.Center, comparison.Score1.ToString(), comparison.Player1Wins);
+            var scoreView1 = CreateTextLayout(scoreFactor, GravityFlags.Center, comparison.Score1.ToString(comparison.Format), comparison.Player1Wins);
             parentLayout.AddView(scoreView1);
             // The highlight is the inverse of Player1Wins, so exactly one score in every row is
             // highlighted.
-            var scoreView2 = CreateTextLayout(scoreFactor, GravityFlags.Center, comparison.Score2.ToString(), !comparison.Player1Wins);
+            var scoreView2 = CreateTextLayout(scoreFactor, GravityFlags.Center, comparison.Score2.ToString(comparison.Format), !comparison.Player1Wins);
             parentLayout.AddView(scoreView2);
 
             return parentLayout;

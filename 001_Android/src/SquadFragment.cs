@@ -132,7 +132,6 @@ namespace Android
 				case Resource.Id.squadDownvote:
 					Task.Run( async() => {
 						var act = Activity;
-						// The downvote item sends Unvote, not a separate negative vote.
 						var response = await VoteService.Save(ConfigurationManager.CurrentGameVersion.SquadContentTypeId, _squad.Id, VoteService.Directions.Down);
 						VoteService.HandleResponseAndroid(act, response);
 					});

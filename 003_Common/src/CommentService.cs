@@ -15,13 +15,17 @@ namespace Common
 		/// </summary>
 		public static async Task<List<Comment>> GetComments(int objectId, int contentTypeId)
 		{
-			try {
+			try
+			{
 				CookieContainer cookies;
-				using (var client = DataManager.GetClient(out cookies)) {
+				using (var client = DataManager.GetClient(out cookies))
+				{
 					string json = await client.GetStringAsync(App.API_URL + "comments/?content_type_id=" + contentTypeId + "&object_id=" + objectId);
 					return JsonConvert.DeserializeObject<List<Comment>>(json) ?? new List<Comment>();
 				}
-			} catch (Exception ex) {
+			}
+			catch (Exception ex)
+			{
 				Insights.Report(ex);
 				return new List<Comment>();
 			}
@@ -32,10 +36,13 @@ namespace Common
 			if (UserService.CurrentUser == null)
 				return new AlvenixJsonResponse("info", "Please log in if you wish to comment.");
 
-			try {
+			try
+			{
 				CookieContainer cookies;
-				using (HttpClient client = DataManager.GetClient(out cookies)) {
-					var form = new FormUrlEncodedContent(new Dictionary<string, string> {
+				using (HttpClient client = DataManager.GetClient(out cookies))
+				{
+					var form = new FormUrlEncodedContent(new Dictionary<string, string>
+					{
 						{ "content", content },
 						{ "content_type_id", contentTypeId.ToString() },
 						{ "object_id", objectId.ToString() }
@@ -43,7 +50,9 @@ namespace Common
 					HttpResponseMessage httpResponse = await client.PostAsync(App.COMMENT_URL, form);
 					return await httpResponse.ReadApiJson<AlvenixJsonResponse>();
 				}
-			} catch (Exception ex) {
+			}
+			catch (Exception ex)
+			{
 				Insights.Report(ex);
 				return new AlvenixJsonResponse("error", "Your comment could not be saved, please try again.");
 			}

@@ -15,13 +15,17 @@ namespace PriceService
 		/// </summary>
 		public static async Task<PlayerPriceResponse> GetPlayerPrice(int playerId)
 		{
-			try {
-				using (var client = new HttpClient()) {
+			try
+			{
+				using (var client = new HttpClient())
+				{
 					client.Timeout = TimeSpan.FromSeconds(Constants.HttpTimeout);
 					string json = await client.GetStringAsync(string.Format(ConfigurationManager.CurrentGameVersion.PlayerPricesUrl, playerId));
 					return JsonConvert.DeserializeObject<PlayerPriceResponse>(json) ?? new PlayerPriceResponse();
 				}
-			} catch (Exception ex) {
+			}
+			catch (Exception ex)
+			{
 				Insights.Report(ex, "playerId", playerId.ToString());
 				return new PlayerPriceResponse();
 			}

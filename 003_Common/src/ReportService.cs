@@ -14,10 +14,13 @@ namespace Common
 		/// </summary>
 		public static async Task<bool> Save(int reportType, string comment, int contentTypeId, int objectId)
 		{
-			try {
+			try
+			{
 				CookieContainer cookies;
-				using (HttpClient client = DataManager.GetClient(out cookies)) {
-					var form = new FormUrlEncodedContent(new Dictionary<string, string> {
+				using (HttpClient client = DataManager.GetClient(out cookies))
+				{
+					var form = new FormUrlEncodedContent(new Dictionary<string, string>
+					{
 						{ "report_type", reportType.ToString() },
 						{ "comment", comment ?? string.Empty },
 						{ "content_type_id", contentTypeId.ToString() },
@@ -26,7 +29,9 @@ namespace Common
 					HttpResponseMessage httpResponse = await client.PostAsync(App.REPORT_URL, form);
 					return httpResponse.IsSuccessStatusCode && await httpResponse.ReadApiJson<bool>();
 				}
-			} catch (Exception ex) {
+			}
+			catch (Exception ex)
+			{
 				Insights.Report(ex);
 				return false;
 			}

@@ -18,13 +18,17 @@ namespace Common
 		/// </summary>
 		public static async Task<List<Squad>> GetSquads(string username)
 		{
-			try {
+			try
+			{
 				CookieContainer cookies;
-				using (var client = DataManager.GetClient(out cookies)) {
+				using (var client = DataManager.GetClient(out cookies))
+				{
 					string json = await client.GetStringAsync(string.Format(ConfigurationManager.CurrentGameVersion.UserSquadUrl, Uri.EscapeDataString(username)));
 					return JsonConvert.DeserializeObject<List<Squad>>(json) ?? new List<Squad>();
 				}
-			} catch (Exception ex) {
+			}
+			catch (Exception ex)
+			{
 				Insights.Report(ex, "username", username);
 				return new List<Squad>();
 			}
@@ -36,26 +40,32 @@ namespace Common
 		/// </summary>
 		public static async Task<SaveResponse> Save(Squad squad)
 		{
-			var form = new Dictionary<string, string> {
+			var form = new Dictionary<string, string>
+			{
 				{ "name", squad.Name ?? string.Empty },
 				{ "formation", squad.Formation.Slug }
 			};
 			int n = 1;
-			foreach (var slot in Squad.GetFieldSlotEnumerable()) {
+			foreach (var slot in Squad.GetFieldSlotEnumerable())
+			{
 				var fieldPlayer = squad.Field[slot];
 				form.Add("field_" + n + "_player", fieldPlayer.Player == null ? string.Empty : fieldPlayer.Player.Id.ToString());
 				form.Add("field_" + n + "_position", fieldPlayer.Position ?? string.Empty);
 				n++;
 			}
 
-			try {
+			try
+			{
 				CookieContainer cookies;
-				using (HttpClient client = DataManager.GetClient(out cookies)) {
+				using (HttpClient client = DataManager.GetClient(out cookies))
+				{
 					HttpResponseMessage httpResponse = await client.PostAsync(App.SQUAD_SAVE_URL, new FormUrlEncodedContent(form));
 					var response = await httpResponse.ReadApiJson<AlvenixJsonResponse>();
 					return response != null && response.Type == AlvenixJsonResponse.ResponseTypes.Success && httpResponse.IsSuccessStatusCode ? SaveResponse.Success : SaveResponse.Error;
 				}
-			} catch (Exception ex) {
+			}
+			catch (Exception ex)
+			{
 				Insights.Report(ex);
 				return SaveResponse.Error;
 			}

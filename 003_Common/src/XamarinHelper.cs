@@ -10,9 +10,12 @@ namespace Common
 		/// </summary>
 		public static void IgnoreExceptions(Action action)
 		{
-			try {
+			try
+			{
 				action();
-			} catch {
+			}
+			catch
+			{
 			}
 		}
 	}

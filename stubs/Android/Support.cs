@@ -137,24 +137,63 @@ namespace Android.Support.V4.App
 		public IList<Fragment> Fragments { get { return fragments.ToList(); } }
 		public int BackStackEntryCount { get { return backStack.Count; } }
 
+		public interface IBackStackEntry
+		{
+			string Name { get; }
+		}
+
 		public FragmentTransaction BeginTransaction()
 		{
 			return new FragmentTransaction(this);
 		}
 
+		public const int PopBackStackInclusive = 1;
+
+		public event EventHandler BackStackChanged;
+
+		public IBackStackEntry GetBackStackEntryAt(int index)
+		{
+			return backStack[index];
+		}
+
 		public void PopBackStack()
+		{
+			Pop(1);
+		}
+
+		/// <summary>With no name and PopBackStackInclusive, the whole stack in one step.</summary>
+		public void PopBackStack(string name, int flags)
+		{
+			Pop(name == null && (flags & PopBackStackInclusive) != 0 ? int.MaxValue : 1);
+		}
+
+		/// <summary>Undoes the top entries; only the screens left on top are built again.</summary>
+		void Pop(int count)
 		{
 			Looper.MainLooper.Post(() => {
 				if (backStack.Count == 0)
 					return;
-				var transaction = backStack[backStack.Count - 1];
-				backStack.RemoveAt(backStack.Count - 1);
-				foreach (var fragment in Enumerable.Reverse(transaction.Added))
-					Remove(fragment, false);
-				foreach (var fragment in transaction.Removed)
+				var restore = new List<Fragment>();
+				for (; count > 0 && backStack.Count > 0; count--) {
+					var transaction = backStack[backStack.Count - 1];
+					backStack.RemoveAt(backStack.Count - 1);
+					foreach (var fragment in Enumerable.Reverse(transaction.Added)) {
+						restore.Remove(fragment);
+						Remove(fragment, false);
+					}
+					restore.InsertRange(0, transaction.Removed);
+				}
+				foreach (var fragment in restore)
 					Attach(fragment, fragment.ContainerId);
 				activity.InvalidateOptionsMenu();
+				OnBackStackChanged();
 			});
+		}
+
+		void OnBackStackChanged()
+		{
+			if (BackStackChanged != null)
+				BackStackChanged(this, EventArgs.Empty);
 		}
 
 		internal void Execute(FragmentTransaction transaction)
@@ -170,9 +209,11 @@ namespace Android.Support.V4.App
 					transaction.Added.Add(op.Item3);
 				}
 			}
-			if (transaction.OnBackStack)
-				backStack.Add(transaction);
 			activity.InvalidateOptionsMenu();
+			if (transaction.OnBackStack) {
+				backStack.Add(transaction);
+				OnBackStackChanged();
+			}
 		}
 
 		void Attach(Fragment fragment, int containerId)
@@ -203,16 +244,17 @@ namespace Android.Support.V4.App
 		/// </summary>
 		void Remove(Fragment fragment, bool keep)
 		{
-			if (!fragments.Remove(fragment))
+			if (fragments.Remove(fragment)) {
+				fragment.OnPause();
+				var view = fragment.View;
+				if (view != null) {
+					if (view.Parent != null)
+						view.Parent.RemoveView(view);
+					fragment.OnDestroyView();
+					fragment.View = null;
+				}
+			} else if (fragment.Activity == null)
 				return;
-			fragment.OnPause();
-			var view = fragment.View;
-			if (view != null) {
-				if (view.Parent != null)
-					view.Parent.RemoveView(view);
-				fragment.OnDestroyView();
-				fragment.View = null;
-			}
 			if (!keep) {
 				fragment.OnDestroy();
 				fragment.Activity = null;
@@ -221,7 +263,7 @@ namespace Android.Support.V4.App
 		}
 	}
 
-	public class FragmentTransaction : Java.Lang.Object
+	public class FragmentTransaction : Java.Lang.Object, FragmentManager.IBackStackEntry
 	{
 		readonly FragmentManager manager;
 		internal readonly List<Tuple<string, int, Fragment>> Ops = new List<Tuple<string, int, Fragment>>();
@@ -252,9 +294,12 @@ namespace Android.Support.V4.App
 			return this;
 		}
 
+		public string Name { get; private set; }
+
 		public FragmentTransaction AddToBackStack(string name)
 		{
 			OnBackStack = true;
+			Name = name;
 			return this;
 		}
 
