@@ -12,6 +12,6 @@ port=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0));
 dotnet stubs/Server/bin/Debug/net10.0/Server.dll "$port" --files "$state/files" --cert "$state/ca.pem" > "$state/server.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
-until grep -q "proxy on" "$state/server.log"; do sleep 0.2; done
+until grep -qs "proxy on" "$state/server.log"; do sleep 0.2; done
 HOME="$state/home" http_proxy="http://127.0.0.1:$port" https_proxy="http://127.0.0.1:$port" SSL_CERT_FILE="$state/ca.pem" \
 	dotnet stubs/Device/bin/Debug/net10.0/Device.dll

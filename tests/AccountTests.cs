@@ -27,6 +27,11 @@ namespace Tests
 			var again = AppDevice.RunInNewProcess("wait 1200", "drawer");
 			Assert.Contains("[0] kade | Member", again);
 
+			device.Run("offline");
+			device.Run("item left_drawer 2");
+			Assert.Contains("[0] kade | Member", device.Run("drawer"));
+			Assert.Contains("kade", File.ReadAllText(Path.Combine(AppData.Home, "Documents", "accounts.json")));
+			device.Run("online");
 			device.Run("item left_drawer 2");
 			Assert.Contains("[1] Sign In", device.Run("drawer"));
 			Assert.DoesNotContain("kade", File.ReadAllText(Path.Combine(AppData.Home, "Documents", "accounts.json")));

@@ -30,10 +30,14 @@ namespace Tests
 		[Fact]
 		public void NewsListsTheFeedAndOpensItsLinks()
 		{
+			Directory.CreateDirectory(Path.Combine(TestServer.Files, "images", "news"));
+			File.Copy(Path.Combine(System.AppContext.BaseDirectory, "Resources", "drawable", "icon.png"), Path.Combine(TestServer.Files, "images", "news", "totw12.png"), true);
 			var device = Open(6);
 			Assert.Contains("ImageView #AckImageView [image: ack]", device.Run("screen"));
-			var news = device.Run("tap newsDialogLayout");
+			device.Run("tap newsDialogLayout");
+			var news = device.Run("screen");
 			Assert.Contains("[0] Team of the Week 12 revealed | by Editor |", news);
+			Assert.Contains("[image: http://images.squadbase.example/news/totw12.png]", news);
 			Assert.Contains("browser: http://www.newssite.example/posts/draft-tips", device.Run("item newsListView 2"));
 			TestServer.Site.Failing = true;
 			var failed = device.Run("refresh NewsListSwipeLayout");

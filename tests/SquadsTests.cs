@@ -55,7 +55,10 @@ namespace Tests
 
 			Assert.Contains("\"Start a draft?", device.Run("tap DraftImage"));
 			Assert.Contains("#packs_text \"10 Packs Left\"", device.Run("dialog Yes"));
-			for (int pack = 0; pack < 10; pack++) {
+			device.Run("tap draft_button");
+			Assert.Contains("[11]", device.Run("shake"));
+			Assert.Contains("#packs_text \"9 Packs Left\"", device.Run("back"));
+			for (int pack = 1; pack < 10; pack++) {
 				device.Run("tap draft_button");
 				Assert.Contains("[11]", device.Run("tap OpenButton"));
 				device.Run("back");
@@ -83,6 +86,7 @@ namespace Tests
 			Assert.Contains("#squadName \"Northbridge Wall\"", squad);
 			Assert.Contains("TextView \"Chemistry\"", squad);
 			Assert.Contains("TextView \"Report This Squad\"", squad);
+			Assert.Contains("+21 (skuadVoteAmount)", device.Run("menu"));
 			Assert.Contains("#contentText \"Solid at the back.\"", device.Run("tap squadCommentsButton"));
 			Assert.Contains("[OK] [Cancel]", device.Run("menu Vote Up"));
 			device.Run("dialog Cancel");

@@ -33,6 +33,7 @@ namespace Android
 		AnimatedExpandableListView _drawerList;
 		DrawerExpandableListAdapter _drawerAdapter;
 		long _lastShake;
+		string _stackTitle;
 
 		public List<string> SignedInMenuTitles = new List<string> {
 			"My Account", "Sign Out", "Players", "Squads", "Squad Builder", "Nexus", "News", "Pack Opener",
@@ -110,12 +111,17 @@ namespace Android
 				await UserService.LogIn(account.Username, account.Properties["pw"]);
 		}
 
-		/// <summary>The title of the top entry is the name it was added under; root screens set their own.</summary>
+		/// <summary>
+		/// When the back stack changes, the title is the name that the top entry was added under,
+		/// unless the screen on top has put up its own title since the last change (the root
+		/// screens, the squad builder's chemistry).
+		/// </summary>
 		void OnBackStackChanged(object sender, EventArgs e)
 		{
 			int count = SupportFragmentManager.BackStackEntryCount;
-			if (count > 0 && SupportFragmentManager.GetBackStackEntryAt(count - 1).Name != null)
+			if (count > 0 && SupportActionBar.Title == _stackTitle && SupportFragmentManager.GetBackStackEntryAt(count - 1).Name != null)
 				SupportActionBar.Title = SupportFragmentManager.GetBackStackEntryAt(count - 1).Name;
+			_stackTitle = SupportActionBar.Title;
 		}
 
 		void OnUserChanged(object sender, EventArgs e)

@@ -41,7 +41,6 @@ namespace Java.IO
 		}
 
 		public string Path { get; }
-		public string AbsolutePath { get { return System.IO.Path.GetFullPath(Path); } }
 
 		public bool Exists()
 		{

@@ -4,6 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using Android.Content;
 using Newtonsoft.Json;
 
@@ -58,10 +61,30 @@ namespace Android.Net
 		}
 	}
 
-	/// <summary>Connectivity: the device's offline and online commands switch Connected.</summary>
+	/// <summary>
+	/// Connectivity: the device's offline and online commands switch Connected. Offline, the
+	/// app's requests go to a port that never listens, and fail; online, to the proxy again.
+	/// </summary>
 	public class ConnectivityManager : Java.Lang.Object
 	{
-		public static bool Connected { get; set; } = true;
+		static bool connected = true;
+		static IWebProxy online;
+		static readonly Socket closedPort = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+
+		public static bool Connected {
+			get { return connected; }
+			set {
+				if (value == connected)
+					return;
+				if (!value) {
+					online = HttpClient.DefaultProxy;
+					if (!closedPort.IsBound)
+						closedPort.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+				}
+				HttpClient.DefaultProxy = value ? online : new WebProxy("http://" + closedPort.LocalEndPoint);
+				connected = value;
+			}
+		}
 
 		public NetworkInfo ActiveNetworkInfo { get { return Connected ? new NetworkInfo() : null; } }
 	}
@@ -221,16 +244,13 @@ namespace Android.Hardware
 			listeners.Remove(listener);
 		}
 
-		/// <summary>Sends a few strong readings, a second apart in sensor time, then rest.</summary>
+		/// <summary>One shake: a few strong readings in quick succession, stamped with the clock, then rest.</summary>
 		public void Shake()
 		{
 			var readings = new[] { new[] { 25f, 3f, 9.8f }, new[] { -25f, -3f, 9.8f }, new[] { 0f, 0f, 9.8f } };
-			long time = DateTime.UtcNow.Ticks * 100;
-			foreach (var values in readings) {
+			foreach (var values in readings)
 				foreach (var listener in listeners.ToList())
-					listener.OnSensorChanged(new SensorEvent { Sensor = accelerometer, Values = values, Timestamp = time });
-				time += 1000000000L;
-			}
+					listener.OnSensorChanged(new SensorEvent { Sensor = accelerometer, Values = values, Timestamp = DateTime.UtcNow.Ticks * 100 });
 		}
 	}
 }

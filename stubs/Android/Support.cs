@@ -17,7 +17,6 @@ namespace Android.Support.V4.App
 
 		public FragmentActivity Activity { get; internal set; }
 		public View View { get; internal set; }
-		public bool IsAdded { get { return Activity != null; } }
 		internal bool Created;
 		internal int ContainerId;
 
@@ -359,19 +358,9 @@ namespace Android.Support.V4.Widget
 			IsOpen = true;
 		}
 
-		public void CloseDrawer(View drawerView)
-		{
-			IsOpen = false;
-		}
-
 		public void CloseDrawers()
 		{
 			IsOpen = false;
-		}
-
-		public bool IsDrawerOpen(View drawer)
-		{
-			return IsOpen;
 		}
 	}
 }
@@ -391,10 +380,6 @@ namespace Android.Support.V7.App
 		public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
 		{
 			HomeAsUp = showHomeAsUp;
-		}
-
-		public void SetHomeButtonEnabled(bool enabled)
-		{
 		}
 	}
 }

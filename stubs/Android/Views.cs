@@ -73,9 +73,6 @@ namespace Android.Views
 			set { layoutParameters = value; }
 		}
 
-		/// <summary>True when this view and every parent are visible.</summary>
-		public bool IsShown { get { return visibility == ViewStates.Visible && (Parent == null || Parent.IsShown); } }
-
 		public event EventHandler Click;
 		public event EventHandler<LongClickEventArgs> LongClick;
 		public event EventHandler<TouchEventArgs> Touch;
@@ -496,11 +493,6 @@ namespace Android.Views
 		public LayoutInflater(Context context)
 		{
 			this.context = context;
-		}
-
-		public static LayoutInflater From(Context context)
-		{
-			return new LayoutInflater(context);
 		}
 
 		public View Inflate(int resource, ViewGroup root, bool attachToRoot)

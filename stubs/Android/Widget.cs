@@ -331,12 +331,6 @@ namespace Android.Widget
 
 		public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
 
-		public void RaiseScrollStateChanged()
-		{
-			if (ScrollStateChanged != null)
-				ScrollStateChanged(this, new ScrollStateChangedEventArgs(this, 0));
-		}
-
 		public class ScrollStateChangedEventArgs : EventArgs
 		{
 			public ScrollStateChangedEventArgs(AbsListView view, int scrollState)

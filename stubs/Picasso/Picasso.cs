@@ -3,6 +3,7 @@
 // and records on the ImageView what it shows, or the error or placeholder drawable when loading
 // fails.
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using Android.Content;
 using Android.Graphics;
@@ -13,7 +14,8 @@ namespace Squareup.Picasso
 {
 	public class Picasso : Java.Lang.Object
 	{
-		internal static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		/// <summary>The memory cache: URLs loaded once show at once (used on the UI thread).</summary>
+		internal static readonly HashSet<string> Memory = new HashSet<string>();
 
 		public static Picasso With(Context context)
 		{
@@ -35,11 +37,9 @@ namespace Squareup.Picasso
 			return new RequestCreator { File = file };
 		}
 
+		/// <summary>Named by the binding's ITarget.</summary>
 		public sealed class LoadedFrom : Java.Lang.Object
 		{
-			public static readonly LoadedFrom Disk = new LoadedFrom();
-			public static readonly LoadedFrom Memory = new LoadedFrom();
-			public static readonly LoadedFrom Network = new LoadedFrom();
 		}
 	}
 
@@ -87,10 +87,20 @@ namespace Squareup.Picasso
 				Show(target, () => target.Resources.GetDrawable(ResourceId).Name);
 			} else if (File != null) {
 				Show(target, () => File.Exists() ? File.Path : null);
+			} else if (Picasso.Memory.Contains(Url)) {
+				Show(target, () => Url);
 			} else {
+				// A client a load, so that it takes the proxy of the moment (none while offline).
 				var url = Url;
-				var loading = System.Threading.Tasks.Task.Run(() => Picasso.Client.GetByteArrayAsync(url));
-				loading.ContinueWith(t => new Handler(Looper.MainLooper).Post(() => Show(target, () => t.IsFaulted ? null : url)));
+				var loading = System.Threading.Tasks.Task.Run(async () => {
+					using (var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+						return await client.GetByteArrayAsync(url);
+				});
+				loading.ContinueWith(t => new Handler(Looper.MainLooper).Post(() => {
+					if (!t.IsFaulted)
+						Picasso.Memory.Add(url);
+					Show(target, () => t.IsFaulted ? null : url);
+				}));
 			}
 		}
 

@@ -129,6 +129,7 @@ namespace ServerStandIn
 						first = ReadRequest(stream, host);
 					}
 					for (var request = first; request != null; request = ReadRequest(stream, request.Host)) {
+						Console.WriteLine(request.Method + " " + (stream is SslStream ? "https://" : "http://") + request.Host + request.Path + (request.Query == "" ? "" : "?" + request.Query));
 						Send(stream, Answer(request));
 						string connection;
 						if (request.Headers.TryGetValue("Connection", out connection) && connection.Equals("close", StringComparison.OrdinalIgnoreCase))

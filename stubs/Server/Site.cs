@@ -210,9 +210,11 @@ namespace ServerStandIn
 			};
 		}
 
+		/// <summary>The votes on an object; a squad (content type 12) also counts those it was seeded with.</summary>
 		int VoteSum(int contentType, int objectId)
 		{
-			return votes.Where(v => v.ContentType == contentType && v.ObjectId == objectId).Sum(v => v.Direction == 0 ? 1 : -1);
+			var squad = contentType == 12 ? squads.FirstOrDefault(s => s.Pk == objectId) : null;
+			return (squad == null ? 0 : squad.VoteBase) + votes.Where(v => v.ContentType == contentType && v.ObjectId == objectId).Sum(v => v.Direction == 0 ? 1 : -1);
 		}
 
 		/// <summary>The comments on an object, each followed by its replies.</summary>
@@ -239,14 +241,14 @@ namespace ServerStandIn
 				double within;
 				if (!days.TryGetValue(segments[segments.Length - 2], out within))
 					return NotFound();
-				chosen = squads.Where(s => (DateTime.Now - s.Created).TotalDays <= within).OrderByDescending(s => s.VoteBase + VoteSum(12, s.Pk));
+				chosen = squads.Where(s => (DateTime.Now - s.Created).TotalDays <= within).OrderByDescending(s => VoteSum(12, s.Pk));
 			} else {
 				return NotFound();
 			}
 			return Json(new JArray(chosen.Select(s => {
 				var fields = new JObject {
 					["name"] = s.Name, ["user"] = s.User, ["formation"] = s.Formation, ["created"] = s.Created.ToString("yyyy-MM-ddTHH:mm:ss"),
-					["vote_sum"] = s.VoteBase + VoteSum(12, s.Pk), ["up_votes"] = s.UpVotes + votes.Count(v => v.ContentType == 12 && v.ObjectId == s.Pk && v.Direction == 0),
+					["vote_sum"] = VoteSum(12, s.Pk), ["up_votes"] = s.UpVotes + votes.Count(v => v.ContentType == 12 && v.ObjectId == s.Pk && v.Direction == 0),
 					["comment_sum"] = comments.Count(c => (int)c["content_type"] == 12 && (int)c["object_id"] == s.Pk)
 				};
 				for (int i = 0; i < 11; i++) {
@@ -329,12 +331,12 @@ namespace ServerStandIn
 			int[] lowest;
 			if (segments.Length != 3 || segments[1] != "players" || !int.TryParse(segments[2], out id) || !prices.TryGetValue(id, out lowest))
 				return NotFound();
-			// The price band runs from 70% to 150% of the lowest price, in steps of 50.
-			Func<int, double, int> band = (price, share) => (int)(price * share / 50) * 50;
+			// The price band runs from 70% to 150% of the lowest price, in steps of 50, in whole numbers.
+			Func<int, int, int> band = (price, percent) => price * percent / 5000 * 50;
 			return Json(new JObject { ["data"] = new JObject { ["live"] = new JObject { ["fifa_app"] = new JObject {
 				["ps_lowest_price"] = lowest[0], ["xb_lowest_price"] = lowest[1],
-				["ps_band_min"] = band(lowest[0], 0.7), ["ps_band_max"] = band(lowest[0], 1.5),
-				["xb_band_min"] = band(lowest[1], 0.7), ["xb_band_max"] = band(lowest[1], 1.5)
+				["ps_band_min"] = band(lowest[0], 70), ["ps_band_max"] = band(lowest[0], 150),
+				["xb_band_min"] = band(lowest[1], 70), ["xb_band_max"] = band(lowest[1], 150)
 			} } } });
 		}
 
