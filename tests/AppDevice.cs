@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using Common;
 using DeviceStandIn;
 using Xunit;
 
@@ -12,10 +11,7 @@ namespace Tests
 	{
 		public static Device Install()
 		{
-			Assert.NotNull(TestServer.Site);
-			TestServer.Site.Failing = false;
-			if (UserService.IsLoggedIn)
-				UserService.LogOut().Wait();
+			TestServer.Ready();
 			var documents = Path.Combine(AppData.Home, "Documents");
 			Directory.Delete(documents, true);
 			Directory.CreateDirectory(documents);

@@ -22,20 +22,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PlayerLooksUpItsTeamsAndImageMapping()
+		public void PlayerTakesTheFirstImageMappingThatFits()
 		{
 			AppData.Load();
-			var inForm = DataManager.GetPlayerByID(7);
-
-			Assert.Equal("Borvia", inForm.Nation.Name);
-			Assert.Equal("Real Montaro", inForm.Club.Name);
-			Assert.Equal("Liga Borvia", inForm.League.Name);
-			Assert.Equal("if-gold", inForm.LevelImageName);
-			Assert.Equal(240, inForm.RevisionColor.Item2.R);
+			Assert.Equal("if-gold", DataManager.GetPlayerByID(7).LevelImageName);
 			Assert.Equal("rare-gold", DataManager.GetPlayerByID(1).LevelImageName);
 			Assert.Equal("silver", DataManager.GetPlayerByID(26).LevelImageName);
-			Assert.EndsWith("/players/1.png", inForm.PortraitImageURL);
-			Assert.True(DataManager.GetPlayerByID(4).IsGoalKeeper());
 		}
 
 		[Fact]

@@ -51,7 +51,16 @@ namespace Tests
 			device.Run("type etSquadSaveName Weekend XI");
 			Assert.Contains("\"There was an error saving your squad. Please try again.\"", device.Run("tap btnSquadSave"));
 			device.Run("dialog OK");
-			device.Run("back");
+			AppDevice.SignIn(device, "lume", "bench7");
+			device.Run("drawer");
+			device.Run("item left_drawer 5");
+			device.Run("menu Save");
+			device.Run("type etSquadSaveName Weekend XI");
+			Assert.Contains("== CHEM: 3 ==", device.Run("tap btnSquadSave"));
+			device.Run("drawer");
+			Assert.Contains("#squad_list_name \"Weekend XI\"", device.Run("item left_drawer 1"));
+			device.Run("drawer");
+			device.Run("item left_drawer 5");
 
 			Assert.Contains("\"Start a draft?", device.Run("tap DraftImage"));
 			Assert.Contains("#packs_text \"10 Packs Left\"", device.Run("dialog Yes"));

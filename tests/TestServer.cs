@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Runtime.InteropServices;
+using Common;
 using ServerStandIn;
 using Xunit;
 
@@ -25,6 +26,17 @@ namespace Tests
 
 		[DllImport("libc", EntryPoint = "setenv")]
 		static extern int SetNativeEnvironment(string name, string value, int overwrite);
+
+		/// <summary>Where every test that uses the server starts: the server up, the device online, nobody signed in.</summary>
+		public static void Ready()
+		{
+			Assert.NotNull(Site);
+			Site.Failing = false;
+			Android.Net.ConnectivityManager.Connected = true;
+			if (UserService.IsLoggedIn)
+				UserService.LogOut().Wait();
+			Assert.False(UserService.IsLoggedIn);
+		}
 
 		static Site Start()
 		{

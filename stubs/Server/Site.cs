@@ -33,7 +33,6 @@ namespace ServerStandIn
 		public string Files { get; set; }
 		/// <summary>While set, every request answers 500, as a server that is down.</summary>
 		public bool Failing { get; set; }
-		public List<string> Reports { get; } = new List<string>();
 		public List<string> PushRegistrations { get; } = new List<string>();
 
 		public Site(string seedPath, string files)
@@ -160,7 +159,6 @@ namespace ServerStandIn
 				int type = Number(form, "report_type");
 				if (type < 0 || type > 2 || Number(form, "object_id") < 0)
 					return Response.Text("false", status: 400);
-				Reports.Add(type + " " + form["content_type_id"] + " " + form["object_id"] + " " + form["comment"]);
 				return Response.Text("true");
 			}
 			if (user == null)
