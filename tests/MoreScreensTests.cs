@@ -14,6 +14,14 @@ namespace Tests
 			return device;
 		}
 
+		/// <summary>Puts a picture at the path in the server's folder.</summary>
+		static void ServePicture(params string[] path)
+		{
+			var file = Path.Combine(TestServer.Files, Path.Combine(path));
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.Copy(Path.Combine(System.AppContext.BaseDirectory, "Resources", "drawable", "icon.png"), file, true);
+		}
+
 		[Fact]
 		public void PackOpenerDrawsTwelvePlayers()
 		{
@@ -30,8 +38,7 @@ namespace Tests
 		[Fact]
 		public void NewsListsTheFeedAndOpensItsLinks()
 		{
-			Directory.CreateDirectory(Path.Combine(TestServer.Files, "images", "news"));
-			File.Copy(Path.Combine(System.AppContext.BaseDirectory, "Resources", "drawable", "icon.png"), Path.Combine(TestServer.Files, "images", "news", "totw12.png"), true);
+			ServePicture("images", "news", "totw12.png");
 			var device = Open(6);
 			Assert.Contains("ImageView #AckImageView [image: ack]", device.Run("screen"));
 			device.Run("tap newsDialogLayout");
@@ -72,8 +79,7 @@ namespace Tests
 			AppDevice.Install();
 			var files = TestServer.Files;
 			var config = File.ReadAllText(Path.Combine(files, "configuration.json"));
-			Directory.CreateDirectory(Path.Combine(files, "files", "fut15"));
-			File.WriteAllBytes(Path.Combine(files, "files", "fut15", "level-left-gold.png"), File.ReadAllBytes(Path.Combine(System.AppContext.BaseDirectory, "Resources", "drawable", "icon.png")));
+			ServePicture("files", "fut15", "level-left-gold.png");
 			File.WriteAllText(Path.Combine(files, "configuration.json"), config.Replace("\"Revision\": 1", "\"Revision\": 3")
 				.Replace("\"AdditionalFiles\": []", "\"AdditionalFiles\": [{\"Name\": \"level-left-gold.png\", \"Type\": \"Image\", \"Version\": \"fut15\", \"Checksum\": \"3\"}]"));
 			try {

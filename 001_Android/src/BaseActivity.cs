@@ -119,8 +119,9 @@ namespace Android
 		void OnBackStackChanged(object sender, EventArgs e)
 		{
 			int count = SupportFragmentManager.BackStackEntryCount;
-			if (count > 0 && SupportActionBar.Title == _stackTitle && SupportFragmentManager.GetBackStackEntryAt(count - 1).Name != null)
-				SupportActionBar.Title = SupportFragmentManager.GetBackStackEntryAt(count - 1).Name;
+			var name = count > 0 ? SupportFragmentManager.GetBackStackEntryAt(count - 1).Name : null;
+			if (name != null && SupportActionBar.Title == _stackTitle)
+				SupportActionBar.Title = name;
 			_stackTitle = SupportActionBar.Title;
 		}
 
