@@ -24,7 +24,7 @@ namespace Tests
 			Assert.Contains("[0] kade | Member", menu);
 			Assert.Contains("[2] Sign Out", menu);
 
-			var again = AppDevice.RunInNewProcess("wait 1200", "drawer");
+			var again = AppDevice.RunInNewProcess(null, "wait 1200", "drawer");
 			Assert.Contains("[0] kade | Member", again);
 
 			device.Run("offline");

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
+using System.Threading;
 using DeviceStandIn;
 using Xunit;
 
@@ -29,8 +31,11 @@ namespace Tests
 			return device;
 		}
 
-		/// <summary>Starts the app again in a process of its own, as the start command does, and runs the commands.</summary>
-		public static string RunInNewProcess(params string[] commands)
+		/// <summary>
+		/// Starts the app again in a process of its own, as the start command does, and runs the
+		/// commands; with until, then runs "wait 500" until a screen shows it (a minute at most).
+		/// </summary>
+		public static string RunInNewProcess(string until, params string[] commands)
 		{
 			var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Device.dll")) {
 				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
@@ -38,15 +43,26 @@ namespace Tests
 			start.Environment["HOME"] = AppData.Home;
 			start.Environment["http_proxy"] = start.Environment["https_proxy"] = "http://127.0.0.1:" + TestServer.Port;
 			start.Environment["SSL_CERT_FILE"] = TestServer.Authority;
+			var output = new StringBuilder();
+			Func<string> read = () => { lock (output) return output.ToString(); };
 			using (var process = Process.Start(start)) {
 				process.ErrorDataReceived += (s, e) => { };
+				process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
 				process.BeginErrorReadLine();
+				process.BeginOutputReadLine();
 				foreach (var command in commands)
 					process.StandardInput.WriteLine(command);
+				var deadline = DateTime.Now.AddMinutes(1);
+				for (var waits = 0; until != null && !read().Contains(until) && DateTime.Now < deadline; Thread.Sleep(100))
+					// One wait at a time: the next once the device has taken the last.
+					if (read().Split("> wait 500\n").Length - 1 == waits) {
+						process.StandardInput.WriteLine("wait 500");
+						waits++;
+					}
 				process.StandardInput.Close();
-				var output = process.StandardOutput.ReadToEnd();
 				Assert.True(process.WaitForExit(60000));
-				return output;
+				process.WaitForExit();
+				return read();
 			}
 		}
 

@@ -83,7 +83,7 @@ namespace Tests
 			File.WriteAllText(Path.Combine(files, "configuration.json"), config.Replace("\"Revision\": 1", "\"Revision\": 3")
 				.Replace("\"AdditionalFiles\": []", "\"AdditionalFiles\": [{\"Name\": \"level-left-gold.png\", \"Type\": \"Image\", \"Version\": \"fut15\", \"Checksum\": \"3\"}]"));
 			try {
-				var run = AppDevice.RunInNewProcess("wait 2600", "tap btnTermsAgree", "wait 1500", "tap helpLayout");
+				var run = AppDevice.RunInNewProcess("toast: An update has been released", "wait 2600", "tap btnTermsAgree", "tap helpLayout");
 				Assert.Contains("toast: An update has been released", run);
 				var art = Path.Combine(AppData.Home, "Documents", "Alvenix", "Cache", "images", "fut15", "level-left-gold.png");
 				Assert.True(File.Exists(art));

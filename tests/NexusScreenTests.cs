@@ -25,6 +25,9 @@ namespace Tests
 			device.Run("type username_input nobody");
 			Assert.Contains("-- dialog \"Failed to load Player\" --", device.Run("tap search_button"));
 			device.Run("dialog OK");
+			device.Run("offline");
+			Assert.DoesNotContain("-- dialog", device.Run("go username_input"));
+			device.Run("online");
 			device.Run("type username_input kade");
 			var player = device.Run("go username_input");
 			Assert.Contains("== Kade ==", player);

@@ -16,14 +16,16 @@ namespace Tests
 			device.Run("refresh player_list_swipe_refresh");
 			Assert.Contains("[5] Luca Ferrante", device.Run("wait 800"));
 
+			device.Run("type filter_text mar");
+			device.Run("wait 800");
 			device.Run("tap filter_button");
 			device.Run("tap TextView@3");
-			Assert.Contains("TextView \"Goalkeepers\"", device.Run("pick NumberPicker@1 Goalkeepers"));
-			var goalkeepers = device.Run("back");
-			Assert.Contains("[image: ic_action_filter_inuse]", goalkeepers);
-			Assert.Contains("[0] Aaron Whitlow", goalkeepers);
-			Assert.Contains("[3] Sven Aalto", goalkeepers);
-			Assert.DoesNotContain("[4]", goalkeepers);
+			Assert.Contains("TextView \"Attackers\"", device.Run("pick NumberPicker@1 Attackers"));
+			var attackers = device.Run("back");
+			Assert.Contains("[image: ic_action_filter_inuse]", attackers);
+			Assert.Contains("#filter_text \"mar\"", attackers);
+			Assert.Contains("[1] Marco Velasquez", attackers);
+			Assert.DoesNotContain("[2]", attackers);
 			device.Run("tap filter_button");
 			Assert.Contains("[image: ic_action_filter_navigation]", device.Run("tap filter_clear_button"));
 		}

@@ -202,9 +202,12 @@ namespace Android
             _progressDialog = ProgressDialog.Show(Activity, "Loading Player...", "If this is the first time we've seen this player, we'll create a Nexus record and begin updating stats daily.", true);
             ThreadPool.QueueUserWorkItem(async o =>
             {
-                // Bails out when detached or offline, but in that case the progress dialog shown
-                // above is never hidden.
-                if (Activity == null || !(Activity as BaseActivity).IsConnected) return;
+                // Bails out when detached or offline, hiding the progress dialog shown above.
+                if (Activity == null || !(Activity as BaseActivity).IsConnected)
+                {
+                    Activity?.RunOnUiThread(() => _progressDialog.Hide());
+                    return;
+                }
                 // The name is lower-cased before lookup, and only the first match is opened.
                 var players = await Common.NexusService.GetPlayer(_username.Text.ToLower());
 

@@ -19,6 +19,8 @@ namespace Android.Support.V4.App
 		public View View { get; internal set; }
 		internal bool Created;
 		internal int ContainerId;
+		/// <summary>The text of each EditText with an id, kept while the view is down on the back stack.</summary>
+		internal Dictionary<int, string> SavedTexts;
 
 		public Resources Resources { get { return Activity == null ? Resources.Instance : Activity.Resources; } }
 
@@ -232,12 +234,18 @@ namespace Android.Support.V4.App
 			if (view != null) {
 				container.AddView(view);
 				fragment.OnViewCreated(view, null);
+				if (fragment.SavedTexts != null)
+					foreach (var saved in fragment.SavedTexts)
+						if (view.FindViewById(saved.Key) is Android.Widget.EditText edit)
+							edit.Text = saved.Value;
 			}
+			fragment.SavedTexts = null;
 			fragment.OnResume();
 		}
 
 		/// <summary>
-		/// Takes the fragment off the screen; kept ones (on the back stack) stay attached. Fragments
+		/// Takes the fragment off the screen; kept ones (on the back stack) stay attached and keep
+		/// their EditTexts' text, as Android saves a view's state. Fragments
 		/// added into containers inside its view stay added, as on Android, until their container
 		/// is used again.
 		/// </summary>
@@ -247,6 +255,14 @@ namespace Android.Support.V4.App
 				fragment.OnPause();
 				var view = fragment.View;
 				if (view != null) {
+					if (keep) {
+						fragment.SavedTexts = new Dictionary<int, string>();
+						view.Find(v => {
+							if (v is Android.Widget.EditText edit && v.Id != 0)
+								fragment.SavedTexts[v.Id] = edit.Text;
+							return false;
+						});
+					}
 					if (view.Parent != null)
 						view.Parent.RemoveView(view);
 					fragment.OnDestroyView();
@@ -258,6 +274,7 @@ namespace Android.Support.V4.App
 				fragment.OnDestroy();
 				fragment.Activity = null;
 				fragment.Created = false;
+				fragment.SavedTexts = null;
 			}
 		}
 	}
