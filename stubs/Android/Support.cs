@@ -239,7 +239,6 @@ namespace Android.Support.V4.App
 						if (view.FindViewById(saved.Key) is Android.Widget.EditText edit)
 							edit.Text = saved.Value;
 			}
-			fragment.SavedTexts = null;
 			fragment.OnResume();
 		}
 
