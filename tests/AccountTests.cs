@@ -61,6 +61,7 @@ namespace Tests
 			device.Run("tap commentsTab");
 			TestServer.Site.Failing = true;
 			Assert.Contains("#profile_username \"Network unavailable, please try again\"", device.Run("tap usernameText"));
+			Assert.DoesNotContain("error:", device.Run("tap profile_squads_button"));
 			device.Run("drawer");
 			var fromNested = device.Run("item left_drawer 9");
 			Assert.Contains("== Tax Calculator ==", fromNested);

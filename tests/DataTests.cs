@@ -31,6 +31,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void EveryFormationsLinksGoBothWays()
+		{
+			foreach (var type in typeof(Formation).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Formation)))) {
+				var links = ((Formation)System.Activator.CreateInstance(type)).Links;
+				foreach (var link in links)
+					foreach (var other in link.Value)
+						Assert.True(links[other].Contains(link.Key), type.Name + ": " + other + " does not link " + link.Key);
+			}
+		}
+
+		[Fact]
+		public void SavedFilesReplaceWhatWasThere()
+		{
+			FileManager.SetFileText("note.txt", "a longer note");
+			FileManager.SetFileText("note.txt", "né");
+			Assert.Equal("né", FileManager.GetFileText("note.txt"));
+			var path = System.IO.Path.Combine(FileManager.FileCachePath, "note.bin");
+			FileManager.SaveFile(path, new byte[] { 1, 2, 3 });
+			FileManager.SaveFile(path, new byte[] { 4 });
+			Assert.Equal(new byte[] { 4 }, System.IO.File.ReadAllBytes(path));
+		}
+
+		[Fact]
 		public void GeneratedPackHoldsTwelveDistinctPlayersBestTierFirst()
 		{
 			AppData.Load();

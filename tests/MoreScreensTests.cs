@@ -50,6 +50,7 @@ namespace Tests
 			var failed = device.Run("refresh NewsListSwipeLayout");
 			Assert.Contains("[0] Loading News failed, swipe down to try again", failed);
 			Assert.DoesNotContain("[1]", failed);
+			Assert.DoesNotContain("browser:", device.Run("item newsListView 0"));
 		}
 
 		[Fact]
@@ -61,6 +62,7 @@ namespace Tests
 			Assert.Contains("#resultEAGets \"500\"", split);
 			Assert.Contains("#resultSellFor \"10,526\"", split);
 			Assert.Contains("#resultYouGet \"???\"", device.Run("type resultInputValue "));
+			Assert.Contains("#resultYouGet \"0\"", device.Run("type resultInputValue -"));
 			device.Run("type resultInputValue 700");
 			Assert.Contains("#resultSellFor \"0\"", device.Run("tap resultClear"));
 		}

@@ -20,6 +20,8 @@ namespace Tests
 			device.Run("wait 800");
 			device.Run("tap filter_button");
 			device.Run("tap TextView@3");
+			device.Run("pick NumberPicker@1 Positions");
+			Assert.Contains("TextView \"ST/CF\"", device.Run("pick NumberPicker@1 Groups"));
 			Assert.Contains("TextView \"Attackers\"", device.Run("pick NumberPicker@1 Attackers"));
 			var attackers = device.Run("back");
 			Assert.Contains("[image: ic_action_filter_inuse]", attackers);

@@ -90,6 +90,9 @@ namespace Tests
 			Assert.Contains("[0] Old Guard | by | kade | [image: icon_voted] | 31", all);
 			Assert.Contains("[1] Northbridge Wall | by | rask", all);
 			Assert.Contains("[0] Old Guard", device.Run("refresh swipeContainer"));
+			TestServer.Site.Failing = true;
+			Assert.Contains("[0] Old Guard", device.Run("refresh swipeContainer"));
+			TestServer.Site.Failing = false;
 
 			var squad = device.Run("item squadListView 1");
 			Assert.Contains("#squadName \"Northbridge Wall\"", squad);

@@ -67,9 +67,12 @@ namespace Android
             ThreadPool.QueueUserWorkItem(
                 async (o) => {
                     var response = await CommentService.Save(_comment.Text, _contentTypeId, _objectId);
+                    // A fragment that left its activity while the save ran drops the result.
+                    if (Activity == null)
+                        return;
                     Activity.RunOnUiThread(() =>
                     {
-                        progressDialog.Hide();
+                        progressDialog.Dismiss();
                         var messageBox = new AlertDialog.Builder(this.Activity)
                             .SetMessage(response.Message)
                             .SetPositiveButton("OK", (sender, args) => {});

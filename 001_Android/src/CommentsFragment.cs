@@ -59,8 +59,8 @@ namespace Android
         }
 
         /// <summary>
-        /// Runs on a pool thread and appends to the shared list, so comments from every load pile
-        /// up in _comments.
+        /// Runs on a pool thread and appends to the shared list under its lock, so comments from
+        /// every load pile up in _comments.
         /// </summary>
         private void LoadComments()
         {
@@ -68,12 +68,15 @@ namespace Android
             async (o) => {
                 foreach (var comment in await CommentService.GetComments(_objectId, _contentTypeId))
                 {
-                    _comments.Add(comment);
-                    if (_displayComments)
+                    lock (_comments)
                     {
-                        // Only comments that arrive after the view exists are drawn here; ones
-                        // fetched earlier stay in _comments only.
-                        DisplayCommentOnce(comment);
+                        _comments.Add(comment);
+                        if (_displayComments)
+                        {
+                            // Only comments that arrive after the view exists are drawn here; ones
+                            // fetched earlier stay in _comments only.
+                            DisplayCommentOnce(comment);
+                        }
                     }
                 }
             });
@@ -147,7 +150,7 @@ namespace Android
 
         /// <summary>
         /// Guards against adding a row twice for the same comment id; the check is a linear search
-        /// through the ids shown so far.
+        /// through the ids shown so far, made under the lock on _comments that both loads take.
         /// </summary>
         private void DisplayCommentOnce(Comment comment)
         {

@@ -39,8 +39,8 @@ namespace Android
             if (groupPosition == 0)
             {
                 // Recycled views may come from an item row, since header and items share
-                // convertView without view types.
-                view = convertView ?? _context.LayoutInflater.Inflate(Resource.Layout.drawer_header, parent, false);
+                // convertView without view types, so only a header row is reused here.
+                view = convertView != null && convertView.FindViewById(Resource.Id.tvDrawerHeaderUsername) != null ? convertView : _context.LayoutInflater.Inflate(Resource.Layout.drawer_header, parent, false);
                 var title = view.FindViewById<TextView>(Resource.Id.tvDrawerHeaderUsername);
                 var sub = view.FindViewById<TextView>(Resource.Id.tvDrawerHeaderStatus);
                 if (UserService.IsLoggedIn && UserService.CurrentUser != null)
@@ -55,7 +55,7 @@ namespace Android
                 }
                 return view;
             }
-            view = convertView ?? _context.LayoutInflater.Inflate(Resource.Layout.DrawerItem, parent, false);
+            view = convertView != null && convertView.FindViewById(Resource.Id.tv_item_title) != null ? convertView : _context.LayoutInflater.Inflate(Resource.Layout.DrawerItem, parent, false);
 
             var icon = view.FindViewById<ImageView>(Resource.Id.iv_item_icon);
             var title2 = view.FindViewById<TextView>(Resource.Id.tv_item_title);

@@ -39,12 +39,11 @@ namespace Android
             ((BaseActivity) Activity).SupportActionBar.Title = "News";
 
             _swipeRefreshLayout = rootView.FindViewById (Resource.Id.NewsListSwipeLayout) as SwipeRefreshLayout;
-            // Takes four colours for the spinner as raw resource identifiers rather than Resource
-            // constants.
-            _swipeRefreshLayout.SetColorScheme (2131165263,
-                2131165262,
-                2131165265,
-                2131165264);
+            // Takes four colours for the spinner.
+            _swipeRefreshLayout.SetColorScheme (Resource.Color.refresh_green,
+                Resource.Color.refresh_blue,
+                Resource.Color.refresh_red,
+                Resource.Color.refresh_orange);
             _swipeRefreshLayout.Refresh += delegate(object sender, System.EventArgs e) {
                 FetchNewsItems ();
             };
@@ -65,9 +64,8 @@ namespace Android
                 dialog.SetContentView (Resource.Layout.FirstRunMessageLayout);
                 ImageView ack = dialog.FindViewById<ImageView> (Resource.Id.AckImageView);
                 ack.SetImageDrawable (Resources.GetDrawable (Resource.Drawable.ack));
-                // Looks up the dialog's root layout by raw identifier; tapping anywhere on it
-                // closes the dialog.
-                var dialogLayout = (LinearLayout)dialog.FindViewById (2131427636);
+                // Looks up the dialog's root layout; tapping anywhere on it closes the dialog.
+                var dialogLayout = (LinearLayout)dialog.FindViewById (Resource.Id.newsDialogLayout);
                 dialogLayout.Click += delegate {
                     dialog.Dismiss ();
                 };
@@ -87,12 +85,13 @@ namespace Android
             // Guards against a click arriving after a refresh has swapped in a shorter list.
             if (NewsItems.Count > args.Position) {
                 NewsItem clickedNewsItem = NewsItems [args.Position];
-                Android.Net.Uri URL = Android.Net.Uri.Parse (clickedNewsItem.Link);
+                Android.Net.Uri URL = clickedNewsItem.Link == null ? null : Android.Net.Uri.Parse (clickedNewsItem.Link);
                 if (URL != null) {
                     var intent = new Intent (Intent.ActionView, URL);
                     StartActivity (intent);
                 } else {
-                    // A link that fails to parse triggers a reload instead of opening a browser.
+                    // The failure row has no link; it, or a link that fails to parse, triggers a
+                    // reload instead of opening a browser.
                     FetchNewsItems ();
                 }
             }
@@ -104,9 +103,9 @@ namespace Android
         private void FetchNewsItems (bool clear = true)
         {
             ThreadPool.QueueUserWorkItem (async o => {
-                // A new list is assigned before downloading, so clicks during a fetch see an empty
-                // or partial list and are ignored by the bounds check.
-                NewsItems = new List<NewsItem> ();
+                // Each fetch fills its own list, handed to the click handler and the adapter
+                // together on the UI thread, so clicks during a fetch still match the rows shown.
+                var newsItems = new List<NewsItem> ();
                 try {
                     _activity.RunOnUiThread (() => _swipeRefreshLayout.Refreshing = true);
                     var client = new System.Net.Http.HttpClient ();
@@ -131,14 +130,15 @@ namespace Android
                         newsItem.Link = (linkNode == null) ? "http://www.newssite.example" : linkNode.InnerText;
                         var imageNode = myXmlNode.Attributes ["image"];
                         newsItem.ImageURL = (imageNode == null) ? "???" : imageNode.InnerText;
-                        NewsItems.Add (newsItem);
+                        newsItems.Add (newsItem);
                     }
                 } catch (Exception e) {
                     // On any failure the list ends with a single placeholder row, keeping the list
                     // non-empty so the user can swipe to retry.
-                    NewsItems.Add (new NewsItem () { Title = "Loading News failed, swipe down to try again"});
+                    newsItems.Add (new NewsItem () { Title = "Loading News failed, swipe down to try again"});
                 }
                 _activity.RunOnUiThread (() => {
+                    NewsItems = newsItems;
                     NewsListAdapter adapter = new NewsListAdapter (Activity, NewsItems);
                     _listView.Adapter = adapter;
                     _swipeRefreshLayout.Refreshing = false;

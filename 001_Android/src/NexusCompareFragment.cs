@@ -240,9 +240,9 @@ namespace Android
         void HideKeyboard()
         {
             var inputMethodManager = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
-            // Assumes some view currently has focus. If CurrentFocus is null, the WindowToken
-            // access throws.
-            inputMethodManager.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+            // CurrentFocus is null when no view has focus.
+            if (Activity.CurrentFocus != null)
+                inputMethodManager.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
         }
     }
 }

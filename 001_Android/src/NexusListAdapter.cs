@@ -61,7 +61,7 @@ namespace Android
                 view = _context.LayoutInflater.Inflate(Resource.Layout.NexusListRow, parent, false);
                 holder = new ViewHolder
                 {
-                    Username = view.FindViewById<TextView>(0x7f0b0083),
+                    Username = view.FindViewById<TextView>(Resource.Id.nexusUsernameText),
                     Rank = view.FindViewById<TextView>(Resource.Id.rank_text),
                     Rating = view.FindViewById<TextView>(Resource.Id.rating_text),
                 };

@@ -205,15 +205,18 @@ namespace Android
                 // Bails out when detached or offline, hiding the progress dialog shown above.
                 if (Activity == null || !(Activity as BaseActivity).IsConnected)
                 {
-                    Activity?.RunOnUiThread(() => _progressDialog.Hide());
+                    Activity?.RunOnUiThread(() => _progressDialog.Dismiss());
                     return;
                 }
                 // The name is lower-cased before lookup, and only the first match is opened.
                 var players = await Common.NexusService.GetPlayer(_username.Text.ToLower());
 
+                // The fragment may have left its activity while the request ran.
+                if (Activity == null)
+                    return;
                 Activity.RunOnUiThread(() =>
                 {
-                    _progressDialog.Hide();
+                    _progressDialog.Dismiss();
                     if (players != null && players.Count > 0)
                     {
                         var activity = Activity as BaseActivity;
@@ -238,8 +241,9 @@ namespace Android
         void HideKeyboard()
         {
             var imm = (InputMethodManager)Activity.GetSystemService(Android.Content.Context.InputMethodService);
-            // CurrentFocus is dereferenced directly, so this depends on some view having focus.
-            imm.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+            // CurrentFocus is null when no view has focus.
+            if (Activity.CurrentFocus != null)
+                imm.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
         }
     }
 }

@@ -27,8 +27,8 @@ namespace Android
 		int _rowCount;
 
 		/// <summary>
-		/// Parameterless constructor leaves _user null and options menu off; LoadData would then
-		/// fail on the first _user access.
+		/// Parameterless constructor, used when the system recreates the fragment, leaves _user null
+		/// and options menu off; the screen then stays empty.
 		/// </summary>
 		public NexusPlayerFragment()
 		{
@@ -53,7 +53,8 @@ namespace Android
 
 			// Builds the whole screen synchronously each time the view is created, so
 			// _detailLayout must be assigned first.
-			LoadData();
+			if (_user != null)
+				LoadData();
 
 			return v;
 		}

@@ -46,14 +46,9 @@ namespace Android
                 CreatePack ();
             };
 
-            // Shaking the device opens a pack too; removed again in OnPause so a paused fragment
-            // does not react.
-            _baseActivity.ShakeAction += CreatePack;
-
             // Blocks with a dialog until players have loaded, since a pack is drawn from them.
             if (!DataManager.IsBottomLoaded) {
                 _progressDialog = ProgressDialog.Show(Activity,"Please wait...", "Still loading Players...",true);
-                DataManager.DatabaseBottomLoaded += FinishedLoadingPlayers;
             }
 
             ImageView background = v.FindViewById<ImageView> (Resource.Id.PackBackground);
@@ -70,6 +65,20 @@ namespace Android
             return v;
         }
 
+        public override void OnResume ()
+        {
+            base.OnResume ();
+            // Shaking the device opens a pack too, and the load handler hides the dialog; both
+            // are removed again in OnPause so a paused fragment does not react.
+            _baseActivity.ShakeAction += CreatePack;
+            if (_progressDialog != null) {
+                DataManager.DatabaseBottomLoaded += FinishedLoadingPlayers;
+                // Players that loaded while paused hide the dialog now.
+                if (DataManager.IsBottomLoaded)
+                    FinishedLoadingPlayers (this, EventArgs.Empty);
+            }
+        }
+
         public override void OnPause ()
         {
             base.OnPause ();
@@ -83,7 +92,7 @@ namespace Android
             // is nothing to hide.
             if (Activity != null) {
                 _baseActivity.RunOnUiThread (() => {
-                    _progressDialog.Hide ();
+                    _progressDialog.Dismiss ();
                 });
             }
         }

@@ -25,8 +25,8 @@ namespace Android
     {
         public Squad CurrentSquad;
         /// <summary>
-        /// Keyed by slot; OnCreateView adds every slot, so recreating the view on the same instance
-        /// throws on the duplicate keys.
+        /// Keyed by slot; OnCreateView empties it and adds every slot, so recreating the view on the
+        /// same instance builds a fresh set.
         /// </summary>
         public Dictionary<Squad.FieldSlots, PitchCardFragment> Cards = new Dictionary<Squad.FieldSlots, PitchCardFragment> ();
         private int PitchWidth;
@@ -83,6 +83,7 @@ namespace Android
             if (CurrentSquad == null)
                 CurrentSquad = new Squad (new Formation3412 ());
 
+            Cards.Clear ();
             Cards.Add (Squad.FieldSlots.ONE, GeneratePitchCardFragment (Squad.FieldSlots.ONE));
             Cards.Add (Squad.FieldSlots.TWO, GeneratePitchCardFragment (Squad.FieldSlots.TWO));
             Cards.Add (Squad.FieldSlots.THREE, GeneratePitchCardFragment (Squad.FieldSlots.THREE));

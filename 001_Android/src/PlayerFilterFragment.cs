@@ -231,13 +231,15 @@ namespace Android
                     string[] subArray;
                     if (detailDictionary.TryGetValue(e1, out subArray))
                     {
-                        // The value is reset to 0 before the new list and range are set, so a
-                        // larger index from the old list is never kept against a shorter list.
+                        // The value is reset to 0 and the range set before the new list, so a
+                        // larger index or range from the old list is never kept against a
+                        // shorter list.
                         detailPicker.Value = 0;
                         detailPicker.Visibility = ViewStates.Visible;
-                        detailPicker.SetDisplayedValues(subArray);
+                        detailPicker.SetDisplayedValues(null);
                         detailPicker.MinValue = 0;
                         detailPicker.MaxValue = subArray.Length - 1;
+                        detailPicker.SetDisplayedValues(subArray);
                         detailPicker.WrapSelectorWheel = false;
                         // Choosing a main entry with details selects its first detail at once; the
                         // main label itself is never stored for that entry.
@@ -259,6 +261,7 @@ namespace Android
                 {
                     var e1 = subArray[detailE.NewVal];
                     selectedValue.Text = e1;
+                    UpdateColor(selectedValue, filter);
                     FilterState[filter] = selectedValue.Text;
                     OnFilterStateUpdate(new FilterStateUpdatedEventArgs(FilterState));
                 }

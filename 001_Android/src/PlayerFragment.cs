@@ -89,9 +89,8 @@ namespace Android
 			_revisionsLayout = view.FindViewById<LinearLayout>(Resource.Id.revisionsLayout);
 
 			var inputManager = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
-			// CurrentFocus can be null when nothing has focus, and the null check here covers only
-			// the input manager.
-			if(inputManager != null)
+			// CurrentFocus is null when nothing has focus.
+			if(inputManager != null && Activity.CurrentFocus != null)
 				inputManager.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
 
 			LoadData();
@@ -116,7 +115,7 @@ namespace Android
 		/// </summary>
 		private async void GetVotes(IMenuItem voteAmount)
 		{
-			if ((Activity as BaseActivity).IsConnected)
+			if (_player != null && (Activity as BaseActivity).IsConnected)
 			{
 				int voteSum = await VoteService.GetVoteSum(ConfigurationManager.CurrentGameVersion.PlayerContentTypeId, _player.Id);
 
@@ -187,11 +186,12 @@ namespace Android
 
 		/// <summary>
 		/// Rebuilds the header, resets the content area to Skills and refills the revision row for
-		/// the current _player; it does nothing if the fragment is not attached.
+		/// the current _player; it does nothing if the fragment is not attached, or was recreated
+		/// by the system without a player.
 		/// </summary>
 		private void LoadData()
 		{
-            if (Activity == null) return;
+            if (Activity == null || _player == null) return;
 
             var parentActivity = Activity as BaseActivity;
 
@@ -293,6 +293,8 @@ namespace Android
 					_commentsButton.SetTextColor(Resources.GetColor(Resource.Color.darkgray));
 
 					LoadData();
+					// The menu is built again, so its vote sum is the new card's.
+					Activity.InvalidateOptionsMenu();
 
 					// The comments fragment still belongs to the previous card at this point, so
 					// the Comments tab falls back to Skills; the new comments fragment is only

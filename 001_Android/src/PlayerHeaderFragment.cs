@@ -75,16 +75,16 @@ namespace Android
 			_xboxBandMin = view.FindViewById<FontedTextView>(Resource.Id.XboxBandMin);
 			_xboxBandMax = view.FindViewById<FontedTextView>(Resource.Id.XboxBandMax);
 
-			// Any failure while filling the views is reported with the player id and the view is
-			// still returned, partly filled. The report itself reads _player.Id, so it needs a
-			// player.
+			// Any failure while filling the views is reported with the player id, blank when the
+			// fragment was recreated without a player, and the view is still returned, partly
+			// filled.
 			try
 			{
 				LoadData();
 			}
 			catch (Exception ex)
 			{
-				Xamarin.Insights.Report(ex, "playerId", _player.Id.ToString());
+				Xamarin.Insights.Report(ex, "playerId", _player == null ? string.Empty : _player.Id.ToString());
 			}
 
 			return view;

@@ -84,14 +84,17 @@ namespace Android
 			view.SetBackgroundColor(position % 2 == 1 ? _context.Resources.GetColor(Resource.Color.Silver) : _context.Resources.GetColor(Resource.Color.White));
             
 			holder.Name.Text = player.FullName;
-			holder.Club.Text = player.Club.Name;
-            holder.Nation.Text = player.Nation.Name;
+			// Club and nation may be missing, as in the player header.
+			holder.Club.Text = player.Club == null ? string.Empty : player.Club.Name;
+            holder.Nation.Text = player.Nation == null ? string.Empty : player.Nation.Name;
             holder.Rating.Text = player.Rating.ToString();
             holder.Position.Text = player.Position;
 
             holder.Portrait.Fit(player.PortraitImageURL, Resource.Drawable.character);
-            holder.NationImage.Fit(player.Nation.FlagUrl);
-            holder.ClubImage.Fit(player.Club.CrestUrl);
+            if (player.Nation != null)
+                holder.NationImage.Fit(player.Nation.FlagUrl);
+            if (player.Club != null)
+                holder.ClubImage.Fit(player.Club.CrestUrl);
 
 			// The fallback generic gold drawable doubles as a "not found" marker: a different id
 			// means a bundled badge exists, otherwise the badge is loaded through

@@ -234,6 +234,8 @@ namespace Android
 
 			Log.Debug("aaaalvenix", "PlayerListFragment => OnPause()");
 			DataManager.DatabaseBottomLoaded -= AddToAdapter;
+			// A pending search refresh is dropped; OnResume refreshes the list anyway.
+			_typingTimer.Stop();
 
 		}
 
@@ -523,8 +525,10 @@ namespace Android
 					{
 						// The text must be a prefix of either normalized name, compared ordinally
 						// and ignoring case. For example "mes" matches a name starting "Mes".
-						if (_filterText != null && !String.IsNullOrWhiteSpace(_filterText.Text))
-							players = players.Where(p => p.NormalizedShortName.StartsWith(_filterText.Text, StringComparison.OrdinalIgnoreCase) || p.NormalizedFullName.StartsWith(_filterText.Text, StringComparison.OrdinalIgnoreCase));
+						// The text is read once, so every player is matched against the same text.
+						var filterText = _filterText == null ? null : _filterText.Text;
+						if (!String.IsNullOrWhiteSpace(filterText))
+							players = players.Where(p => p.NormalizedShortName.StartsWith(filterText, StringComparison.OrdinalIgnoreCase) || p.NormalizedFullName.StartsWith(filterText, StringComparison.OrdinalIgnoreCase));
 					}
 					catch (Exception ex)
 					{
@@ -533,8 +537,8 @@ namespace Android
 						Insights.Report(ex, "FilterText", _filterText.Text, Insights.Severity.Error);
 					}
 					
-					// Every sort is descending on the chosen stat. A label with no case here
-					// leaves the order unsorted.
+					// Every sort puts the highest of the chosen stat first (oldest first for Age).
+					// A label with no case here leaves the order unsorted.
 					switch (_filterState[Filters.Sort])
 					{
 						case "Rating":
@@ -655,7 +659,7 @@ namespace Android
 							players = players.OrderByDescending(p => p.TotalInGameStats);
 							break;
 						case "Age":
-							players = players.OrderByDescending(p => p.Birthdate);
+							players = players.OrderBy(p => p.Birthdate);
 							break;
 						case "Height":
 							players = players.OrderByDescending(p => p.Height);
@@ -663,8 +667,10 @@ namespace Android
 					}
 
 					// Only the first 125 matches, after sorting, are kept and materialized. This
-					// is the single point where the chained filters actually execute.
-					_players = players.Take(125).ToList();
+					// is the single point where the chained filters actually execute. The list
+					// takes the place of _players on the UI thread with the adapter's rows, so a
+					// tap always indexes the rows on screen.
+					var filtered = players.Take(125).ToList();
 					if (Activity != null)
 					{
 						Activity.RunOnUiThread(() =>
@@ -673,6 +679,7 @@ namespace Android
 							
 							// The spinner is cleared and the adapter updated together on the UI
 							// thread. When the fragment is detached, neither happens.
+							_players = filtered;
 							_swipeRefreshLayout.Refreshing = false;
 							_playerListAdapter.UpdatePlayers(_players);
 						});
@@ -690,6 +697,8 @@ namespace Android
 
 					data.Add("FilterText", _filterText.Text);
 					Insights.Report(ex, data, Insights.Severity.Error);
+					if (Activity != null)
+						Activity.RunOnUiThread(() => _swipeRefreshLayout.Refreshing = false);
 				}
 			});
 

@@ -39,8 +39,10 @@ namespace Android
 
 		void LoadData()
 		{
-			// Comments must be non-null; null entries are skipped in DisplayComment.
-			_user.Comments.ForEach (DisplayComment);
+			// Comments must be non-null; null entries are skipped in DisplayComment. A fragment
+			// recreated by the system has no user and shows no rows.
+			if (_user != null)
+				_user.Comments.ForEach (DisplayComment);
 		}
 
 		void DisplayComment(Comment comment)

@@ -69,7 +69,7 @@ namespace Android
 			// A null result is treated by LoadData as a network failure.
 			_user = await UserService.GetProfile (_usernameStr);
 
-			_progressDialog.Hide ();
+			_progressDialog.Dismiss ();
 
 			// Must run on the UI thread, which the await continuation gives when started from the
 			// fragment callbacks.
@@ -104,6 +104,9 @@ namespace Android
 		/// </summary>
 		void TabClicked (object sender, EventArgs e)
 		{
+			// Without a loaded profile there is nothing to show under either tab.
+			if (_user == null)
+				return;
 			var btn = sender as FontedButton;
 			string clickText = btn.Text;
 

@@ -45,6 +45,9 @@ namespace Android
 			// The list is expected non-null; an empty list just adds no rows.
 			var squads = await SquadService.GetSquads (_user.Username);
 
+			// A fragment left for the other tab while the request ran has no resources for rows.
+			if (Activity == null)
+				return;
 			squads.ForEach (DisplaySquad);
 		}
 

@@ -34,12 +34,12 @@ namespace Android
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View view = inflater.Inflate(0x7f030036, container, false);
-            this._spamButton = view.FindViewById<FontedButton>(0x7f0b010c);
-            this._harrassmentButton = view.FindViewById<FontedButton>(0x7f0b010d);
-            this._otherButton = view.FindViewById<FontedButton>(0x7f0b010e);
-            this._submit = view.FindViewById<FontedButton>(0x7f0b006e);
-            this._comment = view.FindViewById<EditText>(0x7f0b0060);
+            View view = inflater.Inflate(Resource.Layout.report_layout, container, false);
+            this._spamButton = view.FindViewById<FontedButton>(Resource.Id.reportSpamButton);
+            this._harrassmentButton = view.FindViewById<FontedButton>(Resource.Id.reportHarrassmentButton);
+            this._otherButton = view.FindViewById<FontedButton>(Resource.Id.reportOtherButton);
+            this._submit = view.FindViewById<FontedButton>(Resource.Id.reportSubmitButton);
+            this._comment = view.FindViewById<EditText>(Resource.Id.reportCommentText);
             this._spamButton.Click += (sender, e) => this.TabClicked(Tabs.Spam);
             this._harrassmentButton.Click += (sender, e) => this.TabClicked(Tabs.Harrassment);
             this._otherButton.Click += (sender, e) => this.TabClicked(Tabs.Other);
@@ -49,7 +49,8 @@ namespace Android
 
         private void SubmitClicked()
         {
-            ((InputMethodManager) base.Activity.GetSystemService("input_method")).HideSoftInputFromWindow(base.Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+            if (base.Activity.CurrentFocus != null)
+                ((InputMethodManager) base.Activity.GetSystemService("input_method")).HideSoftInputFromWindow(base.Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
             // A single builder is reused for every outcome; each branch sets its own title and
             // message before Show, and the success branch swaps in a button that pops the screen.
             var builder = new AlertDialog.Builder(this.Activity).
@@ -82,7 +83,7 @@ namespace Android
                 {
                     Activity.RunOnUiThread(() =>
                     {
-                        progressDialog.Hide();
+                        progressDialog.Dismiss();
 
                         if (response)
                         {

@@ -132,13 +132,15 @@ namespace Android
 				var response = await UserService.LogIn(_username.Text, _password.Text);
 
 				// Activity is read after the await; if the fragment has been detached by then, it
-				// is null.
+				// is null and the result is dropped.
+				if (Activity == null)
+					return;
 				Activity.RunOnUiThread(() =>
 				{
-					progressDialog.Hide();
+					progressDialog.Dismiss();
 
 					// Any response other than the three handled ones leaves the status text
-					// unchanged, but the progress dialog is still hidden.
+					// unchanged, but the progress dialog is still dismissed.
 					if (response == UserService.LoginResponses.Error)
 						_status.Text = "There was an error with Alvenix. Please try again in a few minutes.";
 					else if (response == UserService.LoginResponses.IncorrectUsernameOrPassword)
@@ -164,8 +166,9 @@ namespace Android
 		private void HideKeyboard()
 		{
 			var inputManager = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
-			// CurrentFocus is not null-checked here, so this relies on a view having focus.
-			inputManager.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+			// CurrentFocus is null when no view has focus.
+			if (Activity.CurrentFocus != null)
+				inputManager.HideSoftInputFromWindow(Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
 		}
 	}
 }

@@ -95,7 +95,8 @@ namespace Android
 			holder.By.Text = _context.Resources.GetString(Resource.String.squads_recent_cell_by);
 			holder.Name.Text = squad.Name;
 			// Runs asynchronously, so the username can arrive after the row has been recycled for
-			// another squad.
+			// another squad; the holder remembers its squad so a late name is dropped.
+			holder.Squad = squad;
 			SetUsername(squad, holder);
 			holder.Comments.Text = squad.CommentSum.ToString();
 			holder.Upvotes.Text = squad.VoteSum.ToString();
@@ -115,6 +116,7 @@ namespace Android
 			public TextView By { get; set; }
 			public ImageView UpvotesImage { get; set; }
 			public ImageView CommentsImage { get; set; }
+			public Squad Squad { get; set; }
 		}
 
 		/// <summary>
@@ -124,6 +126,8 @@ namespace Android
 		private async void SetUsername(Squad squad, ViewHolder holder)
 		{
 			var username = squad.User.HasValue ? await UserService.GetUsername(Convert.ToInt32(squad.User)) : string.Empty;
+			if (holder.Squad != squad)
+				return;
 			if (string.IsNullOrWhiteSpace(username))
 			{
 				username = "Anonymous";

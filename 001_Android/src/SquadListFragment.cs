@@ -173,7 +173,7 @@ namespace Android
 				try
 				{
 					// Fetch!
-					var client = new System.Net.Http.HttpClient();
+					using var client = new System.Net.Http.HttpClient();
 					client.Timeout = new TimeSpan(0, 0, 30);
 					client.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest");
 					var response = client.GetStringAsync("http://www.squadsite.example/15/squads/any/any/any/any/any/any/any/any/include_position_changes/not_unique/not_full/any/any/" + GetIntervalString(interval) + "/vote_sum/").Result;
@@ -194,9 +194,9 @@ namespace Android
 				}
 				catch(Exception ex) 
 				{
-					// On failure the spinner is stopped here and the code below still runs,
-					// storing an empty list for that interval.
+					// On failure the spinner is stopped here and the tab keeps the squads it had.
 					if(Activity != null) Activity.RunOnUiThread(() => { System.Console.WriteLine(ex); _swipeRefreshLayout.Refreshing = false; });
+					return;
 				}
 
 				if(Activity != null) Activity.RunOnUiThread(() => {

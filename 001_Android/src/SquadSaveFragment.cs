@@ -54,7 +54,7 @@ namespace Android
                 {
                     Activity.RunOnUiThread(() =>
                     {
-                        progressDialog.Hide();
+                        progressDialog.Dismiss();
                         if (response == SquadService.SaveResponse.Error)
                         {
                             var dialog = new AlertDialog.Builder(Activity)

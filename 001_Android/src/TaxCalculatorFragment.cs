@@ -60,10 +60,13 @@ namespace Android
 		public override void OnResume()
 		{
 			base.OnResume();
+			// OnPause sets AdjustResize back, so the overlay is set again on every resume.
+			Activity.Window.SetSoftInputMode(SoftInput.AdjustNothing);
 			var inputMethodManager = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
 			// Forces the keyboard open whenever the screen resumes, so a price can be typed
 			// straight away.
-			inputMethodManager.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.None);
+			_inputValue.RequestFocus();
+			inputMethodManager.ShowSoftInput(_inputValue, ShowFlags.Forced);
 		}
 
 		public override void OnPause()
@@ -83,8 +86,12 @@ namespace Android
 				int inputValue;
 				try
 				{
-					// Non-numeric text still throws FormatException, which is not caught here.
 					inputValue = Convert.ToInt32(_inputValue.Text);
+				}
+				catch(FormatException)
+				{
+					// Text that is not a whole number, such as a lone minus sign, counts as zero.
+					inputValue = 0;
 				}
 				catch(OverflowException)
 				{

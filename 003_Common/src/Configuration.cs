@@ -53,7 +53,8 @@ namespace Common
 						if (!string.IsNullOrEmpty (file)) {
 							// The download is saved before LoadConfiguration, because that method
 							// reads configuration.json from disk rather than the string just
-							// fetched.
+							// fetched. The old text is kept to go back to if a file fails.
+							var oldFile = FileManager.GetFileText ("configuration.json");
 							FileManager.WriteFile ("configuration.json", file);
 
 							var oldConfig = CurrentConfiguration;
@@ -63,6 +64,7 @@ namespace Common
 							// file list with the same revision is not acted on.
 							if (oldConfig.Revision != newConfig.Revision) {
 								Debug.WriteLine ("New configuration found");
+								var downloaded = true;
 
 								foreach (var additionalFile in newConfig.AdditionalFiles) {
 									// Contains uses the Equals override, so an entry is skipped
@@ -86,12 +88,17 @@ namespace Common
 										Debug.WriteLine ("Downloaded:   " + additionalFile.Name);
 									} catch (Exception ex) {
 										Insights.Report (ex, Insights.Severity.Warning);
+										downloaded = false;
 									}
 								}
 
-								// The restart prompt is shown only when the current game version
-								// defines DatabaseTop.
-								if (CurrentGameVersion.DatabaseTop != null) {
+								// A file that failed puts the old configuration back, so the next
+								// pass sees the new revision again and retries. The restart prompt
+								// is shown only when the current game version defines DatabaseTop.
+								if (!downloaded) {
+									FileManager.WriteFile ("configuration.json", oldFile);
+									LoadConfiguration ();
+								} else if (CurrentGameVersion.DatabaseTop != null) {
 									toastAction ("An update has been released for Mobile Squadbase, please close and reopen the app.");
 								}
 							} else {

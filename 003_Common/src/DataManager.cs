@@ -138,8 +138,8 @@ namespace Common
 		}
 
 		/// <summary>
-		/// Clubs, leagues and nations are appended without checking for duplicates. Players are
-		/// replaced by Id, and cards are made only for new ones.
+		/// Clubs, leagues and nations are appended without checking for duplicates, into new lists
+		/// that are swapped in. Players are replaced by Id, and cards are made only for new ones.
 		/// </summary>
 		public static void AppendUpdate(String updateFileName)
 		{
@@ -155,13 +155,13 @@ namespace Common
 					var databaseDiff = Serializer.Deserialize<ConfigurationManager.Database> (fileStream);
 
 					if (databaseDiff.Clubs != null)
-						Clubs.AddRange (databaseDiff.Clubs);
+						Clubs = Clubs.Concat (databaseDiff.Clubs).ToList ();
 
 					if (databaseDiff.Leagues != null)
-						Leagues.AddRange (databaseDiff.Leagues);
+						Leagues = Leagues.Concat (databaseDiff.Leagues).ToList ();
 
 					if (databaseDiff.Nations != null)
-						Nations.AddRange (databaseDiff.Nations);
+						Nations = Nations.Concat (databaseDiff.Nations).ToList ();
 
 					if (databaseDiff.Players != null)
 					{
@@ -170,11 +170,9 @@ namespace Common
 						{
 							if (PlayerRepository.ContainsKey(p.Id))
 							{
-								Player discard;
-								// Removed and then added so that the entry holds the newly
-								// deserialized object.
-								PlayerRepository.TryRemove(p.Id, out discard);
-								PlayerRepository.TryAdd(p.Id, AssignNormalizedNames(p));
+								// Replaced in one step so that the entry holds the newly
+								// deserialized object and a lookup never finds the key missing.
+								PlayerRepository[p.Id] = AssignNormalizedNames(p);
 							}
 							else
 							{

@@ -50,13 +50,10 @@ namespace Common
 			directory.Mkdirs();
 			var file = new Java.IO.File(path);
 			file.CreateNewFile();
-			// OpenWrite does not truncate, so a shorter text leaves the tail of an older, longer
-			// file in place.
-			var writer = File.OpenWrite(path);
-			// Writes the raw UTF-16 code units, two bytes per char, with no byte order mark. "ab"
-			// becomes 4 bytes.
-			var data = new byte[contents.Length * sizeof(char)];
-			Buffer.BlockCopy(contents.ToCharArray(), 0, data, 0, data.Length);
+			// Create truncates, so a shorter text replaces an older, longer file whole.
+			var writer = File.Create(path);
+			// UTF-8 with no byte order mark, as GetFileText reads it back.
+			var data = System.Text.Encoding.UTF8.GetBytes(contents);
 			writer.Write(data, 0, data.Length);
 			writer.Flush();
 			writer.Close();
@@ -75,7 +72,7 @@ namespace Common
 			directory.Mkdirs();
 			var file = new Java.IO.File(fullNameAndPath);
 			file.CreateNewFile();
-			var writer = File.OpenWrite(fullNameAndPath);
+			var writer = File.Create(fullNameAndPath);
 			writer.Write(fileData, 0, fileData.Length);
 			writer.Flush();
 			writer.Close();

@@ -16,14 +16,14 @@ namespace Common{
 			get {
 				// Built fresh on every read, so callers may modify the result without affecting
 				// later reads. Links here are listed both ways, e.g. ONE lists FOUR and FOUR lists
-				// ONE, except SIX, which omits TWO though TWO lists SIX.
+				// ONE.
 				return new Dictionary<FieldSlots, FieldSlots[]> () {
 					{ FieldSlots.ONE, new FieldSlots[] {FieldSlots.TWO, FieldSlots.THREE, FieldSlots.FOUR} },
 					{ FieldSlots.TWO, new FieldSlots[] {FieldSlots.ONE, FieldSlots.THREE, FieldSlots.FIVE, FieldSlots.SIX} },
 					{ FieldSlots.THREE, new FieldSlots[] {FieldSlots.ONE, FieldSlots.TWO, FieldSlots.SEVEN} },
 					{ FieldSlots.FOUR, new FieldSlots[] {FieldSlots.ONE, FieldSlots.FIVE, FieldSlots.EIGHT} },
 					{ FieldSlots.FIVE, new FieldSlots[] {FieldSlots.TWO, FieldSlots.FOUR, FieldSlots.SIX, FieldSlots.NINE} },
-					{ FieldSlots.SIX, new FieldSlots[] {FieldSlots.SEVEN, FieldSlots.NINE} },
+					{ FieldSlots.SIX, new FieldSlots[] {FieldSlots.TWO, FieldSlots.FIVE, FieldSlots.SEVEN, FieldSlots.NINE} },
 					{ FieldSlots.SEVEN, new FieldSlots[] {FieldSlots.THREE, FieldSlots.SIX, FieldSlots.TEN} },
 					{ FieldSlots.EIGHT, new FieldSlots[] {FieldSlots.FOUR, FieldSlots.NINE, FieldSlots.ELEVEN} },
 					{ FieldSlots.NINE, new FieldSlots[] {FieldSlots.FIVE, FieldSlots.SIX, FieldSlots.EIGHT, FieldSlots.TEN, FieldSlots.ELEVEN} },

@@ -44,7 +44,7 @@ namespace Common
 					{FieldSlots.SEVEN, new[] { FieldSlots.ONE, FieldSlots.FOUR, FieldSlots.EIGHT}},
 					{FieldSlots.EIGHT, new[] { FieldSlots.FOUR, FieldSlots.SEVEN, FieldSlots.NINE, FieldSlots.ELEVEN}},
 					{FieldSlots.NINE, new[] { FieldSlots.SIX, FieldSlots.EIGHT, FieldSlots.TEN, FieldSlots.ELEVEN}},
-					{FieldSlots.TEN, new[] { FieldSlots.SIX, FieldSlots.NINE}},
+					{FieldSlots.TEN, new[] { FieldSlots.THREE, FieldSlots.SIX, FieldSlots.NINE}},
 					{FieldSlots.ELEVEN, new[] { FieldSlots.EIGHT, FieldSlots.NINE}},
 				};	
 			}

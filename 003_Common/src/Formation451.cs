@@ -52,7 +52,7 @@ namespace Common
 		}
 
 		/// <summary>
-		/// Two slots share each of CAM, RM and CB here, so a position string does not pick out a
+		/// Two slots share each of CAM and CB here, so a position string does not pick out a
 		/// single slot. Use the FieldSlots key for that.
 		/// </summary>
 		public override Dictionary<FieldSlots, string> Positions {
@@ -61,7 +61,7 @@ namespace Common
 					{ FieldSlots.ONE, "ST" },
 					{ FieldSlots.TWO, "LM" },
 					{ FieldSlots.THREE, "CAM" },
-					{ FieldSlots.FOUR, "RM" },
+					{ FieldSlots.FOUR, "CM" },
 					{ FieldSlots.FIVE, "CAM" },
 					{ FieldSlots.SIX, "RM" },
 					{ FieldSlots.SEVEN, "LB" },

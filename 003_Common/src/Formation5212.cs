@@ -79,14 +79,14 @@ namespace Common
 
 		/// <summary>
 		/// The three CBs sit at 0.30, 0.50 and 0.70 across (EIGHT, NINE, SEVEN), all at 0.57 down.
-		/// THREE's second value is 0.00, so that ST sits at the very top edge.
+		/// The two STs (ONE, THREE) sit on one line at 0.01.
 		/// </summary>
 		public override Dictionary<FieldSlots, float[]> Offsets {
 			get {
 				return new Dictionary<FieldSlots, float[]> {
 					{ FieldSlots.ONE, new float[] { 0.3f, 0.01f } },
 					{ FieldSlots.TWO, new float[] { 0.5f, 0.18f } },
-					{ FieldSlots.THREE, new float[] { 0.7f, 0.00f } },
+					{ FieldSlots.THREE, new float[] { 0.7f, 0.01f } },
 					{ FieldSlots.FOUR, new float[] { 0.28f, 0.30f } },
 					{ FieldSlots.FIVE, new float[] { 0.72f, 0.30f } },
 					{ FieldSlots.SIX, new float[] { 0.1f, 0.48f } },

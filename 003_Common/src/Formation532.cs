@@ -35,8 +35,8 @@ namespace Common
 		   "","","GK","","",""
 		*/
 		public override Dictionary<FieldSlots, FieldSlots[]> Links {
-			// ELEVEN (GK) links only NINE, while most other formations give GK two or three links.
-			// Each link still appears in both slots' lists, so NINE names ELEVEN in turn.
+			// ELEVEN (GK) links the three CBs. Each link appears in both slots' lists, so NINE
+			// names ELEVEN in turn.
 			get {
 				return new Dictionary<FieldSlots, FieldSlots[]> {
 					{ FieldSlots.ONE, new FieldSlots[] { FieldSlots.TWO, FieldSlots.THREE, FieldSlots.FOUR } },
@@ -49,7 +49,7 @@ namespace Common
 					{ FieldSlots.EIGHT, new FieldSlots[] { FieldSlots.THREE, FieldSlots.SIX, FieldSlots.NINE, FieldSlots.ELEVEN } },
 					{ FieldSlots.NINE, new FieldSlots[] { FieldSlots.FOUR, FieldSlots.SEVEN, FieldSlots.EIGHT, FieldSlots.ELEVEN } },
 					{ FieldSlots.TEN, new FieldSlots[] { FieldSlots.FIVE, FieldSlots.SEVEN } },
-					{ FieldSlots.ELEVEN, new FieldSlots[] { FieldSlots.NINE } },
+					{ FieldSlots.ELEVEN, new FieldSlots[] { FieldSlots.SEVEN, FieldSlots.EIGHT, FieldSlots.NINE } },
 				};
 			}
 		}

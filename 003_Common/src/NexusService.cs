@@ -19,7 +19,7 @@ namespace Common
 		private static string BaseAPIUrl = "http://www.alvenix.com/nexus/api/";
 		private static string PlayersPath = "players";
 		/// <summary>
-		/// The two names fill the slots in order and are inserted without escaping.
+		/// The two names fill the slots in order, each percent-escaped.
 		/// </summary>
 		private static string ComparePath = "compare/{0}/{1}/";
 
@@ -67,11 +67,12 @@ namespace Common
 			try {
 				string result;
 
-				// A new HttpClient is created for each call.
+				// A new HttpClient is created for each call and disposed after it.
+				using var client = new HttpClient ();
 				if (parameters == null)
-					result = await new HttpClient ().GetStringAsync (urlPath);
+					result = await client.GetStringAsync (urlPath);
 				else
-					result = await new HttpClient ().GetStringAsync (urlPath + GetQueryString (parameters));
+					result = await client.GetStringAsync (urlPath + GetQueryString (parameters));
 
 				return result;
 			}
@@ -212,7 +213,7 @@ namespace Common
 				if (string.IsNullOrEmpty (username1) || string.IsNullOrEmpty (username2))
 					return null;
 				
-				var results = await Get (ApiPath (String.Format (ComparePath, username1, username2)));
+				var results = await Get (ApiPath (String.Format (ComparePath, Uri.EscapeDataString (username1), Uri.EscapeDataString (username2))));
 
 				NexusComparable compared = JsonConvert.DeserializeObject (results, typeof (NexusComparable)) as NexusComparable;
 				return compared;

@@ -24,7 +24,7 @@ namespace Common
                 // If the first post throws, the second is never attempted. Posts that return error
                 // status codes do not throw and are not reported.
                 await httpClient.PostAsync (new System.Uri ("http://push.service.example/service/register_device/?type=android&token=" + deviceID), content);
-                await httpClient.PostAsync (new System.Uri ("http://push.service.example/android/register_device/?type=android&token=" + deviceID), content);
+                await httpClient.PostAsync (new System.Uri ("http://push.service.example/android/register_device/?type=android&token=" + deviceID), new StringContent (""));
             } catch (Exception ex) {
                 Insights.Report (ex);
             }

@@ -119,9 +119,9 @@ namespace Common
 								Insights.Traits.Name, CurrentUser.Username
 							);
 
-							// Add throws if the id is already cached; that exception lands in the
-							// catch above and skips nothing after it except the report.
-							IdUsernameCache.Add(CurrentUser.Id, CurrentUser.Username);
+							// Set rather than added, so a second login or an id already cached by
+							// GetUsername keeps the cache current without an error.
+							IdUsernameCache[CurrentUser.Id] = CurrentUser.Username;
 						}
 						catch (Exception ex)
 						{

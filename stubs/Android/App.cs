@@ -59,9 +59,14 @@ namespace Android.App
 			set { title = value; }
 		}
 
-		/// <summary>The focused view; the content view when none has focus.</summary>
+		/// <summary>The focused view while it is on screen; null when none has focus.</summary>
 		public View CurrentFocus {
-			get { return focus ?? ContentView ?? new View(this); }
+			get {
+				View shown = focus;
+				while (shown != null && shown != ContentView)
+					shown = shown.Parent;
+				return shown == null ? null : focus;
+			}
 			internal set { focus = value; }
 		}
 

@@ -447,8 +447,11 @@ namespace Android.Widget
 
 		public event EventHandler<ValueChangeEventArgs> ValueChanged;
 
+		/// <summary>As on Android, fewer values than the range from MinValue to MaxValue fail.</summary>
 		public void SetDisplayedValues(string[] displayedValues)
 		{
+			if (displayedValues != null && displayedValues.Length < MaxValue - MinValue + 1)
+				throw new IndexOutOfRangeException(displayedValues.Length + " values for the range " + MinValue + " to " + MaxValue);
 			DisplayedValues = displayedValues;
 		}
 

@@ -30,7 +30,7 @@ namespace Android.Extensions
 		/// </summary>
 		public static void MoreRoundedFit(this ImageView target, string url, int errorResource)
 		{
-			Picasso.With (target.Context).Load (url).Fit().Transform (new RoundedTransformation (25, 15)).Into (target);
+			Picasso.With (target.Context).Load (url).Fit().Transform (new RoundedTransformation (25, 15)).Error(errorResource).Into (target);
 		}
 
 		public static void CenterFit(this ImageView target, string url)

@@ -94,6 +94,8 @@ namespace Android.Views.Charts {
 			set {
 				_dataPoints = value;
 				Total = 0;
+				Max = 0;
+				Min = float.MaxValue;
 				foreach (QualaraSingleChartData d in value) {
 					Total += d.Data;
 					Max = Math.Max(d.Data, Max);
