@@ -58,7 +58,7 @@ namespace Android
             view = convertView != null && convertView.FindViewById(Resource.Id.tv_item_title) != null ? convertView : _context.LayoutInflater.Inflate(Resource.Layout.DrawerItem, parent, false);
 
             var icon = view.FindViewById<ImageView>(Resource.Id.iv_item_icon);
-            var title2 = view.FindViewById<TextView>(Resource.Id.tv_item_title);
+            var itemTitle = view.FindViewById<TextView>(Resource.Id.tv_item_title);
 
             // Both icon lists and both title lists must stay in the same order and length as
             // GroupCount minus one.
@@ -79,7 +79,7 @@ namespace Android
             // Item groups start at 1, so index is groupPosition - 1; 11 logged-in entries give
             // GroupCount 12.
             if (icon != null) { icon.SetImageResource(UserService.IsLoggedIn ? iconsLoggedIn[groupPosition - 1] : iconsLoggedOut[groupPosition - 1]); }
-            title2.Text = UserService.IsLoggedIn ? titlesLoggedIn[groupPosition - 1] : titlesLoggedOut[groupPosition - 1];
+            itemTitle.Text = UserService.IsLoggedIn ? titlesLoggedIn[groupPosition - 1] : titlesLoggedOut[groupPosition - 1];
             
             return view;
         }

@@ -17,7 +17,7 @@ namespace Android
         private SwipeRefreshLayout _swipeRefreshLayout;
         private ListView _listView;
         private Android.Support.V4.App.FragmentActivity _activity;
-        private List<NewsItem> NewsItems = new List<NewsItem> ();
+        private List<NewsItem> _newsItems = new List<NewsItem> ();
 
         public NewsListFragment ()
         {
@@ -83,11 +83,11 @@ namespace Android
         private void OnClickListItem (object sender, AdapterView.ItemClickEventArgs args)
         {
             // Guards against a click arriving after a refresh has swapped in a shorter list.
-            if (NewsItems.Count > args.Position) {
-                NewsItem clickedNewsItem = NewsItems [args.Position];
-                Android.Net.Uri URL = clickedNewsItem.Link == null ? null : Android.Net.Uri.Parse (clickedNewsItem.Link);
-                if (URL != null) {
-                    var intent = new Intent (Intent.ActionView, URL);
+            if (_newsItems.Count > args.Position) {
+                NewsItem clickedNewsItem = _newsItems [args.Position];
+                Android.Net.Uri url = clickedNewsItem.Link == null ? null : Android.Net.Uri.Parse (clickedNewsItem.Link);
+                if (url != null) {
+                    var intent = new Intent (Intent.ActionView, url);
                     StartActivity (intent);
                 } else {
                     // The failure row has no link; it, or a link that fails to parse, triggers a
@@ -109,26 +109,26 @@ namespace Android
                 try {
                     _activity.RunOnUiThread (() => _swipeRefreshLayout.Refreshing = true);
                     var client = new System.Net.Http.HttpClient ();
-                    var myXmlDoc = new XmlDocument ();
+                    var xmlDocument = new XmlDocument ();
                     // No resolver, so external entities and DTDs in the feed are not fetched.
-                    myXmlDoc.XmlResolver = null;
+                    xmlDocument.XmlResolver = null;
                     var content = await client.GetStringAsync ("http://news.newssite.example/posts.rss");
-                    myXmlDoc.LoadXml (content);
-                    foreach (XmlNode myXmlNode in myXmlDoc.SelectNodes("/rss/channel/item")) {
+                    xmlDocument.LoadXml (content);
+                    foreach (XmlNode itemNode in xmlDocument.SelectNodes("/rss/channel/item")) {
                         var newsItem = new NewsItem ();
-                        var titleNode = myXmlNode.SelectSingleNode ("title");
+                        var titleNode = itemNode.SelectSingleNode ("title");
                         newsItem.Title = (titleNode == null) ? "???" : titleNode.InnerText;
-                        var authorNode = myXmlNode.Attributes ["author"];
+                        var authorNode = itemNode.Attributes ["author"];
                         // Author and image are read as XML attributes of the item element, not
                         // child elements; absent ones become "???".
                         newsItem.Author = (authorNode == null) ? "???" : authorNode.InnerText;
-                        var dateNode = myXmlNode.SelectSingleNode ("pubDate");
+                        var dateNode = itemNode.SelectSingleNode ("pubDate");
                         // DateTime.Parse throws on a date it cannot read, which sends the whole
                         // fetch to the failure row below.
                         newsItem.PublishDate = (dateNode == null) ? DateTime.Today : DateTime.Parse (dateNode.InnerText);
-                        var linkNode = myXmlNode.SelectSingleNode ("link");
+                        var linkNode = itemNode.SelectSingleNode ("link");
                         newsItem.Link = (linkNode == null) ? "http://www.newssite.example" : linkNode.InnerText;
-                        var imageNode = myXmlNode.Attributes ["image"];
+                        var imageNode = itemNode.Attributes ["image"];
                         newsItem.ImageURL = (imageNode == null) ? "???" : imageNode.InnerText;
                         newsItems.Add (newsItem);
                     }
@@ -138,8 +138,8 @@ namespace Android
                     newsItems.Add (new NewsItem () { Title = "Loading News failed, swipe down to try again"});
                 }
                 _activity.RunOnUiThread (() => {
-                    NewsItems = newsItems;
-                    NewsListAdapter adapter = new NewsListAdapter (Activity, NewsItems);
+                    _newsItems = newsItems;
+                    NewsListAdapter adapter = new NewsListAdapter (Activity, _newsItems);
                     _listView.Adapter = adapter;
                     _swipeRefreshLayout.Refreshing = false;
                 });

@@ -191,15 +191,15 @@ namespace Android
 
             // The title takes 40% of the screen width and each score 30%, filling the row. On a
             // 1080 px screen that is 432, 324 and 324 px.
-            var translationFactor = Convert.ToInt32((Resources.DisplayMetrics.WidthPixels) * 0.40);
-            var scoreFactor = Convert.ToInt32((Resources.DisplayMetrics.WidthPixels) * 0.30);
-            var titleView = CreateTextLayout(translationFactor, GravityFlags.Right, comparison.Title, false);
+            var titleWidth = Convert.ToInt32((Resources.DisplayMetrics.WidthPixels) * 0.40);
+            var scoreWidth = Convert.ToInt32((Resources.DisplayMetrics.WidthPixels) * 0.30);
+            var titleView = CreateTextLayout(titleWidth, GravityFlags.Right, comparison.Title, false);
             parentLayout.AddView(titleView);
-            var scoreView1 = CreateTextLayout(scoreFactor, GravityFlags.Center, comparison.Score1.ToString(comparison.Format), comparison.Player1Wins);
+            var scoreView1 = CreateTextLayout(scoreWidth, GravityFlags.Center, comparison.Score1.ToString(comparison.Format), comparison.Player1Wins);
             parentLayout.AddView(scoreView1);
             // The highlight is the inverse of Player1Wins, so exactly one score in every row is
             // highlighted.
-            var scoreView2 = CreateTextLayout(scoreFactor, GravityFlags.Center, comparison.Score2.ToString(comparison.Format), !comparison.Player1Wins);
+            var scoreView2 = CreateTextLayout(scoreWidth, GravityFlags.Center, comparison.Score2.ToString(comparison.Format), !comparison.Player1Wins);
             parentLayout.AddView(scoreView2);
 
             return parentLayout;

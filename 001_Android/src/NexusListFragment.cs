@@ -29,11 +29,11 @@ namespace Android
         private List<NexusUser> _allLeaderboards = new List<NexusUser>();
 
         private View _xbliveLine;
-        private View _weekLine;
+        private View _psnLine;
         private View _originLine;
         private View _allLine;
         private Button _searchButton;
-        private FontedButton psnButton;
+        private FontedButton _psnButton;
         private FontedButton _xbliveButton;
         private FontedButton _originButton;
         private FontedButton _allButton;
@@ -91,16 +91,16 @@ namespace Android
             View view = inflater.Inflate(Resource.Layout.NexusListView, container, false);
 
             _xbliveButton = view.FindViewById<FontedButton>(Resource.Id.xblive_tab);
-            psnButton = view.FindViewById<FontedButton>(Resource.Id.ps_tab);
+            _psnButton = view.FindViewById<FontedButton>(Resource.Id.ps_tab);
             _originButton = view.FindViewById<FontedButton>(Resource.Id.origin_tab);
             _allButton = view.FindViewById<FontedButton>(Resource.Id.all_tab);
             _xbliveButton.Click += (sender, e) => TabClicked(NexusPlatform.XBL);
-            psnButton.Click += (sender, e) => TabClicked(NexusPlatform.PSN);
+            _psnButton.Click += (sender, e) => TabClicked(NexusPlatform.PSN);
             _originButton.Click += (sender, e) => TabClicked(NexusPlatform.PC);
             _allButton.Click += (sender, e) => TabClicked(NexusPlatform.All);
 
             _xbliveLine = view.FindViewById<View>(Resource.Id.xblive_line); 
-            _weekLine = view.FindViewById<View>(Resource.Id.ps_line); 
+            _psnLine = view.FindViewById<View>(Resource.Id.ps_line); 
             _originLine = view.FindViewById<View>(Resource.Id.origin_line); 
             _allLine = view.FindViewById<View>(Resource.Id.all_line); 
 
@@ -175,8 +175,8 @@ namespace Android
             _xbliveButton.SetTextColor(_currentPlatform == NexusPlatform.XBL ? selectedColor : defaultColor);
             _xbliveLine.SetBackgroundColor(_currentPlatform == NexusPlatform.XBL ? selectedColor : lineUnselect);
 
-            psnButton.SetTextColor(_currentPlatform == NexusPlatform.PSN ? selectedColor : defaultColor);
-            _weekLine.SetBackgroundColor(_currentPlatform == NexusPlatform.PSN ? selectedColor : lineUnselect);
+            _psnButton.SetTextColor(_currentPlatform == NexusPlatform.PSN ? selectedColor : defaultColor);
+            _psnLine.SetBackgroundColor(_currentPlatform == NexusPlatform.PSN ? selectedColor : lineUnselect);
 
             _originButton.SetTextColor(_currentPlatform == NexusPlatform.PC ? selectedColor : defaultColor);
             _originLine.SetBackgroundColor(_currentPlatform == NexusPlatform.PC ? selectedColor : lineUnselect);

@@ -156,8 +156,8 @@ namespace Android
 
 			// For BarChart the legend reads CurrentBars, which only UpdateUI fills, so this must
 			// follow UpdateUI.
-			LinearLayout goalRationLegend = goalRatioChart.GetLegendView(string.Empty, fontColor);
-			_detailLayout.AddView(goalRationLegend);
+			LinearLayout goalRatioLegend = goalRatioChart.GetLegendView(string.Empty, fontColor);
+			_detailLayout.AddView(goalRatioLegend);
 
 			AddFooter();
 
@@ -244,11 +244,11 @@ namespace Android
 		LinearLayout CreateRow()
 		{
 			_rowCount++;
-			LinearLayout lo = new LinearLayout(this.Activity);
-			lo.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
-			lo.SetPadding(0, 15, 0, 15);
-			lo.SetBackgroundColor(Resources.GetColor(Resource.Color.lightgrey));
-			return lo;
+			LinearLayout row = new LinearLayout(this.Activity);
+			row.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
+			row.SetPadding(0, 15, 0, 15);
+			row.SetBackgroundColor(Resources.GetColor(Resource.Color.lightgrey));
+			return row;
 		}
 
 		void AddHeader(string label)

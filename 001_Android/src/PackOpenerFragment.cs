@@ -106,16 +106,16 @@ namespace Android
             if (Activity == null)
                 return;
 
-            var baseactivity = Activity as BaseActivity;
+            var baseActivity = Activity as BaseActivity;
 
             if (Drafted != null) {
                 // In draft mode this screen is popped first, so the result list replaces it rather
                 // than stacking on top.
-                baseactivity.SupportFragmentManager.PopBackStack ();
+                baseActivity.SupportFragmentManager.PopBackStack ();
                 Drafted (players);
-                baseactivity.AddFragmentToStack (new PackOpenerPlayerListFragment (players, false), "Pack Opener");
+                baseActivity.AddFragmentToStack (new PackOpenerPlayerListFragment (players, false), "Pack Opener");
             } else {
-                baseactivity.AddFragmentToStack (new PackOpenerPlayerListFragment (players, true), "Pack Opener");
+                baseActivity.AddFragmentToStack (new PackOpenerPlayerListFragment (players, true), "Pack Opener");
             }
         }
 

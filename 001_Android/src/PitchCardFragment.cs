@@ -25,7 +25,7 @@ namespace Android
 		public int X;
 		public int Y;
 		string _defaultPosition;
-		Squad.FieldPlayer _FieldPlayer;
+		Squad.FieldPlayer _fieldPlayer;
 		FontedTextView _cardRating;
 		FontedTextView _position;
 		FontedTextView _chemistry;
@@ -65,8 +65,8 @@ namespace Android
 
 		public Squad.FieldPlayer FieldPlayer
 		{
-			set { _FieldPlayer = value; }
-			get { return _FieldPlayer; }
+			set { _fieldPlayer = value; }
+			get { return _fieldPlayer; }
 		}
 
 		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -111,7 +111,7 @@ namespace Android
 				{
 					if (FieldPlayer.Player != null && Dragged != null)
 					{
-						ClipData data = ClipData.NewPlainText("playerID", _FieldPlayer.Player.Id.ToString());
+						ClipData data = ClipData.NewPlainText("playerID", _fieldPlayer.Player.Id.ToString());
 						View.DragShadowBuilder shadowBuilder = new View.DragShadowBuilder(View);
 						// Passing this as local state lets every card's HandleDrag identify the
 						// dragged card.
@@ -197,13 +197,13 @@ namespace Android
 			if (FieldPlayer.Player != null) {
 				// The card background is looked up by level name, falling back to the plain card
 				// drawable.
-				_cardBack.Fit(FileManager.GetImageResource (Activity, string.Format("card_small_{0}", _FieldPlayer.Player.LevelImageName), Resource.Drawable.card));
-				_cardRating.Text = _FieldPlayer.Player.Rating.ToString();
-				_position.Text = _FieldPlayer.Position;
-				_nationImage.Fit(_FieldPlayer.Player.Nation.FlagUrl);
-				_clubImage.Fit(_FieldPlayer.Player.Club.CrestUrl);
-				_portraitImage.Fit(_FieldPlayer.Player.PortraitImageURL, Resource.Drawable.placeholder);
-				_chemistry.Text = string.Format("CHE: {0}", _FieldPlayer.Chemistry);
+				_cardBack.Fit(FileManager.GetImageResource (Activity, string.Format("card_small_{0}", _fieldPlayer.Player.LevelImageName), Resource.Drawable.card));
+				_cardRating.Text = _fieldPlayer.Player.Rating.ToString();
+				_position.Text = _fieldPlayer.Position;
+				_nationImage.Fit(_fieldPlayer.Player.Nation.FlagUrl);
+				_clubImage.Fit(_fieldPlayer.Player.Club.CrestUrl);
+				_portraitImage.Fit(_fieldPlayer.Player.PortraitImageURL, Resource.Drawable.placeholder);
+				_chemistry.Text = string.Format("CHE: {0}", _fieldPlayer.Chemistry);
 			} else {
 				_cardBack.Fit(Resource.Drawable.card_back);
 				_cardRating.Text = string.Empty;

@@ -35,7 +35,7 @@ namespace Android
         private RelativeLayout _linesLayout;
         private ImageView _field;
 
-        public PitchFragment._dragDelegate DragFinished;
+        public DragDelegate DragFinished;
 
         public PitchFragment ()
         {
@@ -224,6 +224,6 @@ namespace Android
             public Squad.FieldSlots Slot { get; set; }
         }
 
-        public delegate void _dragDelegate(PitchCardFragment oldCard, PitchCardFragment newCard);
+        public delegate void DragDelegate(PitchCardFragment oldCard, PitchCardFragment newCard);
     }
 }

@@ -12,8 +12,8 @@ using Common;
 namespace Android
 {
     /// <summary>
-    /// Edits a copy of the player list filters: every change is written into FilterState and raised
-    /// at once through FilterStateUpdated, so the list updates without an apply step.
+    /// Edits a copy of the player list filters: every change is written into _filterState and
+    /// raised at once through FilterStateUpdated, so the list updates without an apply step.
     /// </summary>
     public class PlayerFilterFragment : BaseFragment
     {
@@ -21,16 +21,16 @@ namespace Android
         private int _rowCount;
         private Button _applyButton;
         private Button _clearButton;
-        private Dictionary<PlayerListFragment.Filters, string> FilterState;
+        private Dictionary<PlayerListFragment.Filters, string> _filterState;
         public event EventHandler<FilterStateUpdatedEventArgs> FilterStateUpdated;
 
         public PlayerFilterFragment() { }
 
-        public PlayerFilterFragment(Dictionary<PlayerListFragment.Filters, string> _filterState)
+        public PlayerFilterFragment(Dictionary<PlayerListFragment.Filters, string> filterState)
         {
             // The dictionary is shared with the caller, so picker changes alter the caller's
             // filter state directly.
-            FilterState = _filterState;
+            _filterState = filterState;
         }
 
         public class FilterStateUpdatedEventArgs : EventArgs
@@ -66,8 +66,8 @@ namespace Android
                 // Clear copies the defaults into a new dictionary rather than editing them, so
                 // DefaultFilterValues stays unchanged, and the caller stops sharing its old
                 // dictionary with this panel.
-                FilterState = new Dictionary<PlayerListFragment.Filters, string>(PlayerListFragment.DefaultFilterValues);
-                OnFilterStateUpdate(new FilterStateUpdatedEventArgs(FilterState));
+                _filterState = new Dictionary<PlayerListFragment.Filters, string>(PlayerListFragment.DefaultFilterValues);
+                OnFilterStateUpdate(new FilterStateUpdatedEventArgs(_filterState));
                 var activity = (BaseActivity)Activity;
                 activity.SupportFragmentManager.PopBackStack();
             };
@@ -134,12 +134,12 @@ namespace Android
 
         /// <summary>
         /// One row with a label and the current value; tapping the row shows or hides a single
-        /// picker over spinnerArray. FilterState must already hold a key for filter, or the lookup
+        /// picker over spinnerArray. _filterState must already hold a key for filter, or the lookup
         /// throws.
         /// </summary>
         private void CreateSpinner(string label, PlayerListFragment.Filters filter, string[] spinnerArray)
         {
-            var initialValue = FilterState[filter];
+            var initialValue = _filterState[filter];
             var layout = CreateRow();
             var topRow = CreateHorizontalSubRow();
             AddText(topRow, label);
@@ -165,11 +165,11 @@ namespace Android
                 // the list is ignored.
                 if (e.NewVal < spinnerArray.Length)
                 {
-                    var e1 = spinnerArray[e.NewVal];
-                    selectedValue.Text = e1;
+                    var entry = spinnerArray[e.NewVal];
+                    selectedValue.Text = entry;
                     UpdateColor(selectedValue, filter);
-                    FilterState[filter] = selectedValue.Text;
-                    OnFilterStateUpdate(new FilterStateUpdatedEventArgs(FilterState));
+                    _filterState[filter] = selectedValue.Text;
+                    OnFilterStateUpdate(new FilterStateUpdatedEventArgs(_filterState));
                 }
             };
 
@@ -192,7 +192,7 @@ namespace Android
         /// </summary>
         private void CreateDoubleSpinner(string label, PlayerListFragment.Filters filter, string[] mainSpinnerArray, Dictionary<string, string[]> detailDictionary)
         {
-            var initialValue = FilterState[filter];
+            var initialValue = _filterState[filter];
             var layout = CreateRow();
             var topRow = CreateHorizontalSubRow();
             AddText(topRow, label);
@@ -223,13 +223,13 @@ namespace Android
             {
                 if (e.NewVal < mainSpinnerArray.Length)
                 {
-                    var e1 = mainSpinnerArray[e.NewVal];
-                    selectedValue.Text = e1;
+                    var entry = mainSpinnerArray[e.NewVal];
+                    selectedValue.Text = entry;
                     // Hidden first so a main entry with no details leaves no stale detail list on
                     // screen.
                     detailPicker.Visibility = ViewStates.Gone;
                     string[] subArray;
-                    if (detailDictionary.TryGetValue(e1, out subArray))
+                    if (detailDictionary.TryGetValue(entry, out subArray))
                     {
                         // The value is reset to 0 and the range set before the new list, so a
                         // larger index or range from the old list is never kept against a
@@ -246,8 +246,8 @@ namespace Android
                         selectedValue.Text = subArray[0];
                     }
                     UpdateColor(selectedValue, filter);
-                    FilterState[filter] = selectedValue.Text;
-                    OnFilterStateUpdate(new FilterStateUpdatedEventArgs(FilterState));
+                    _filterState[filter] = selectedValue.Text;
+                    OnFilterStateUpdate(new FilterStateUpdatedEventArgs(_filterState));
                 }
             };
 
@@ -256,14 +256,14 @@ namespace Android
                 string[] subArray;
                 // The detail list is found again from the main picker's current entry, so the two
                 // pickers must stay in step.
-                var mainArray = mainSpinnerArray[mainPicker.Value];
-                if (detailDictionary.TryGetValue(mainArray, out subArray) && detailE.NewVal < subArray.Length)
+                var mainEntry = mainSpinnerArray[mainPicker.Value];
+                if (detailDictionary.TryGetValue(mainEntry, out subArray) && detailE.NewVal < subArray.Length)
                 {
-                    var e1 = subArray[detailE.NewVal];
-                    selectedValue.Text = e1;
+                    var entry = subArray[detailE.NewVal];
+                    selectedValue.Text = entry;
                     UpdateColor(selectedValue, filter);
-                    FilterState[filter] = selectedValue.Text;
-                    OnFilterStateUpdate(new FilterStateUpdatedEventArgs(FilterState));
+                    _filterState[filter] = selectedValue.Text;
+                    OnFilterStateUpdate(new FilterStateUpdatedEventArgs(_filterState));
                 }
             };
             var initialIndex = Array.FindIndex(mainSpinnerArray, x => { return x.Equals(initialValue); });

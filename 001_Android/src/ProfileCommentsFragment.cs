@@ -53,15 +53,15 @@ namespace Android
 			// Counted after the null check, so skipped entries do not break the stripe order.
 			_commentCount++;
 			View view = _inflater.Inflate (Resource.Layout.Comment_List_Item_Small, _container, false);
-			RelativeLayout detail_layout = view.FindViewById<RelativeLayout> (Resource.Id.pitch_card_detail_view);
+			RelativeLayout detailLayout = view.FindViewById<RelativeLayout> (Resource.Id.pitch_card_detail_view);
 
 			if (_commentCount % 2 == 0) 
 			{
-				detail_layout.SetBackgroundColor (Resources.GetColor (Resource.Color.card));
+				detailLayout.SetBackgroundColor (Resources.GetColor (Resource.Color.card));
 			} 
 			else 
 			{
-				detail_layout.SetBackgroundColor (Resources.GetColor (Resource.Color.card_darker));
+				detailLayout.SetBackgroundColor (Resources.GetColor (Resource.Color.card_darker));
 			}
 
 			FontedTextView totalVotes = view.FindViewById<FontedTextView> (Resource.Id.comment_list_item_total_votes);

@@ -131,17 +131,17 @@ namespace Android
 			// The running count gives alternating backgrounds; it is never reset, so calling
 			// LoadData twice appends duplicate rows.
 			_userStatCount++;
-			LinearLayout detail_layout = new LinearLayout (Activity);
-			detail_layout.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
-			detail_layout.SetPadding (0, 15, 0, 15);
+			LinearLayout detailLayout = new LinearLayout (Activity);
+			detailLayout.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
+			detailLayout.SetPadding (0, 15, 0, 15);
 
 			if (_userStatCount % 2 == 0) 
 			{
-				detail_layout.SetBackgroundColor (Resources.GetColor (Resource.Color.card));
+				detailLayout.SetBackgroundColor (Resources.GetColor (Resource.Color.card));
 			} 
 			else 
 			{
-				detail_layout.SetBackgroundColor (Resources.GetColor (Resource.Color.card_darker));
+				detailLayout.SetBackgroundColor (Resources.GetColor (Resource.Color.card_darker));
 			}
 
 			TextView labelTextView = new TextView (Activity);
@@ -159,10 +159,10 @@ namespace Android
 			valueTextView.SetTextColor (Resources.GetColor (Resource.Color.blue));
 			valueTextView.SetTypeface (null, TypefaceStyle.Bold);
 
-			detail_layout.AddView (labelTextView);
-			detail_layout.AddView (valueTextView);
+			detailLayout.AddView (labelTextView);
+			detailLayout.AddView (valueTextView);
 
-			_headerLayout.AddView (detail_layout);
+			_headerLayout.AddView (detailLayout);
 		}
 	}
 }

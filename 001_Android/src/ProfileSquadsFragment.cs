@@ -58,21 +58,21 @@ namespace Android
 			// The container is passed only for layout params; attachToRoot false leaves adding to
 			// AddView below.
 			View view = _inflater.Inflate (Resource.Layout.Squad_List_Item, _container, false);
-			RelativeLayout detail_layout = view.FindViewById<RelativeLayout> (Resource.Id.squad_list_layout);
+			RelativeLayout detailLayout = view.FindViewById<RelativeLayout> (Resource.Id.squad_list_layout);
 			FontedTextView squadName = view.FindViewById<FontedTextView> (Resource.Id.squad_list_name);
 			FontedTextView squadDateCreated = view.FindViewById<FontedTextView> (Resource.Id.squad_list_date_created);
 			FontedTextView squadCommentsCount = view.FindViewById<FontedTextView> (Resource.Id.squad_list_comments_count);
 			FontedTextView squadVotesCount = view.FindViewById<FontedTextView> (Resource.Id.squad_list_votes_count);
-			ImageView sqaudCommentImage = view.FindViewById<ImageView> (Resource.Id.squad_list_comment_image);
+			ImageView squadCommentImage = view.FindViewById<ImageView> (Resource.Id.squad_list_comment_image);
 			ImageView squadVoteImage = view.FindViewById<ImageView> (Resource.Id.squad_list_vote_image);
 
 			if (_squadCount % 2 == 0) 
 			{
-				detail_layout.SetBackgroundColor (Resources.GetColor (Resource.Color.card));
+				detailLayout.SetBackgroundColor (Resources.GetColor (Resource.Color.card));
 			} 
 			else 
 			{
-				detail_layout.SetBackgroundColor (Resources.GetColor (Resource.Color.card_darker));
+				detailLayout.SetBackgroundColor (Resources.GetColor (Resource.Color.card_darker));
 			}
 
 			squadDateCreated.Text = Humanize.GetRelativeTime (squad.Created);
@@ -80,12 +80,12 @@ namespace Android
 			squadCommentsCount.Text = squad.CommentSum.ToString ();
 			squadVotesCount.Text = squad.VoteSum.ToString ();
 
-			sqaudCommentImage.Fit (Resource.Drawable.card_info);
+			squadCommentImage.Fit (Resource.Drawable.card_info);
 			squadVoteImage.Fit (Resource.Drawable.voteButtonImage);
 
-			detail_layout.Clickable = true;
+			detailLayout.Clickable = true;
 			// Each row captures its own squad, so a tap opens that squad's page.
-			detail_layout.Click += delegate 
+			detailLayout.Click += delegate 
 			{
 				var activity = Activity as BaseActivity;
 				activity.AddFragmentToStack (new SquadFragment (squad), "Squad");

@@ -176,19 +176,19 @@ namespace Android
 					// player
 					else 
 					{
-						var relatedPositins = Squad.AllRelatedPositions[selectedField.Player.Position];
+						var relatedPositions = Squad.AllRelatedPositions[selectedField.Player.Position];
 
-						var currentIndex = Array.FindIndex (relatedPositins, p => p == selectedField.Position); 
+						var currentIndex = Array.FindIndex (relatedPositions, p => p == selectedField.Position); 
 
 						// set position to first available
-						if (currentIndex == relatedPositins.Length - 1) 
+						if (currentIndex == relatedPositions.Length - 1) 
 						{
-							_squad.SetPlayerPosition (e.Slot, relatedPositins [0]);
+							_squad.SetPlayerPosition (e.Slot, relatedPositions [0]);
 						} 
 						// set position to next available
 						else 
 						{						
-							_squad.SetPlayerPosition (e.Slot, relatedPositins [currentIndex + 1]);
+							_squad.SetPlayerPosition (e.Slot, relatedPositions [currentIndex + 1]);
 						}
 
 						UpdatePitch ();
@@ -219,7 +219,7 @@ namespace Android
 			finally
 			{
 				_draftImage.Clickable = true;
-				_draftImage.Click += (sendersender, ee) => 
+				_draftImage.Click += (sender, e) => 
 				{
 					DraftClicked();
 				};

@@ -105,8 +105,8 @@ namespace Android
             if (_squad.Created != new DateTime())
             {
                 var reportRow = CreateRow();
-                var ratingText = AddText(reportRow, "Report This Squad");
-                ratingText.Gravity = GravityFlags.Center;
+                var reportText = AddText(reportRow, "Report This Squad");
+                reportText.Gravity = GravityFlags.Center;
                 reportRow.Clickable = true;
                 reportRow.Click += (sender, e) =>
                 {

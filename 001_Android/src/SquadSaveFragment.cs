@@ -27,16 +27,16 @@ namespace Android
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			var fragment = inflater.Inflate(Resource.Layout.SquadSaveFragment, container, false);
+			var view = inflater.Inflate(Resource.Layout.SquadSaveFragment, container, false);
 			// Fills the info area with a fresh SquadInfoFragment every time the view is created.
 			Activity.SupportFragmentManager.BeginTransaction().Replace(Resource.Id.SquadInfoLayout, new SquadInfoFragment(_squad)).Commit();
 
-			_name = fragment.FindViewById<EditText>(Resource.Id.etSquadSaveName);
-			_save = fragment.FindViewById<FontedButton>(Resource.Id.btnSquadSave);
+			_name = view.FindViewById<EditText>(Resource.Id.etSquadSaveName);
+			_save = view.FindViewById<FontedButton>(Resource.Id.btnSquadSave);
 
             _save.Click += (sender, e) => SaveClicked();
 
-			return fragment;
+			return view;
 		}
 
 		void SaveClicked()
@@ -58,7 +58,7 @@ namespace Android
                         if (response == SquadService.SaveResponse.Error)
                         {
                             var dialog = new AlertDialog.Builder(Activity)
-                            .SetPositiveButton("OK", (args, sender) => { });
+                            .SetPositiveButton("OK", (sender, args) => { });
                             dialog.SetMessage(
                                 "There was an error saving your squad. Please try again.");
                             dialog.SetTitle("Error");

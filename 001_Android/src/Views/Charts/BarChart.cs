@@ -58,7 +58,7 @@ namespace Android.Views.Charts
 			AddView(label);
 
 			// Guards the division below when every value is 0 or less.
-			float Mval = Max > 0 ? Max : 1;
+			float maxValue = Max > 0 ? Max : 1;
 
 
 
@@ -71,8 +71,8 @@ namespace Android.Views.Charts
 			row.LayoutParameters = p;
 
 			LinearLayout chartContainer = new LinearLayout(ActivityContext);
-			LayoutParams params2 = new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent, 3);
-			chartContainer.LayoutParameters = params2;
+			LayoutParams containerParams = new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent, 3);
+			chartContainer.LayoutParameters = containerParams;
 
 			for (int i = 0; i < DataPoints.Count; i++) {
 				QualaraSingleChartData barData = DataPoints [i];
@@ -94,7 +94,7 @@ namespace Android.Views.Charts
 					// Vertical bars share 60% of the width, minus one pixel per gap. Width 1000
 					// with 2 bars gives (600-1)/2 = 300.
 					int width = Convert.ToInt32(((ChartWidth * .6) - (DataPoints.Count - 1)) / (DataPoints.Count));
-					int height = Convert.ToInt32((barData.Data / Mval) * ChartHeight * 4);
+					int height = Convert.ToInt32((barData.Data / maxValue) * ChartHeight * 4);
 					// Zero or negative values still draw a 10 px stub so the bar stays visible.
 					height = height > 0 ? height : 10;
 					view.LayoutParameters = new LayoutParams(width, height){Gravity = GravityFlags.Bottom};
@@ -102,7 +102,7 @@ namespace Android.Views.Charts
 				else
 				{
 					chartContainer.Orientation = Orientation.Vertical;
-					int width = Convert.ToInt32((barData.Data / Mval) * ChartWidth);
+					int width = Convert.ToInt32((barData.Data / maxValue) * ChartWidth);
 					width = width > 0 ? width : 10;
 
 					// Horizontal bars split ChartHeight evenly minus one pixel per gap.
@@ -125,25 +125,25 @@ namespace Android.Views.Charts
 			}
 
 
-			// Axis ticks: 2 labels (0, 1) when Mval is exactly 1, else 4 labels at thirds of Mval.
-			// Max 90 gives 0, 30, 60, 90.
-			float heightUnit = Mval / (Mval == 1f ? 1 : 3);
+			// Axis ticks: 2 labels (0, 1) when maxValue is exactly 1, else 4 labels at thirds of
+			// maxValue. Max 90 gives 0, 30, 60, 90.
+			float heightUnit = maxValue / (maxValue == 1f ? 1 : 3);
 			LinearLayout valueContainer = new LinearLayout(ActivityContext);
-			LayoutParams p3;
+			LayoutParams valueParams;
 			
 			if (Direction == BarChartDirection.Vertical)
 			{
-				p3 = new LayoutParams(LayoutParams.WrapContent, LayoutParams.MatchParent, 1);
+				valueParams = new LayoutParams(LayoutParams.WrapContent, LayoutParams.MatchParent, 1);
 				valueContainer.Orientation = Orientation.Vertical;
 			}
 			else
 			{
-				p3 = new LayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent, 1);
+				valueParams = new LayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent, 1);
 				valueContainer.Orientation = Orientation.Horizontal;
 			}
-			valueContainer.LayoutParameters = p3;
-			int indexes = Mval == 1 ? 2 : 4;
-			for (int j = 0; j < indexes; j++)
+			valueContainer.LayoutParameters = valueParams;
+			int labelCount = maxValue == 1 ? 2 : 4;
+			for (int j = 0; j < labelCount; j++)
 			{
 				label = new FontedTextView (ActivityContext);
 				label.Text = (heightUnit * j).ToString("n0");
@@ -160,7 +160,7 @@ namespace Android.Views.Charts
 						//First
 						label.Gravity = GravityFlags.Bottom | GravityFlags.Right;
 					}
-					else if (j > 0 && j + 1 != indexes)
+					else if (j > 0 && j + 1 != labelCount)
 					{
 						//Middle
 						label.Gravity = GravityFlags.CenterVertical | GravityFlags.Right;
@@ -179,8 +179,8 @@ namespace Android.Views.Charts
 				else
 				{
 					var labelParams = new LayoutParams(0, LayoutParams.WrapContent, 2);
-					// Same as j + 1 == indexes: the last label sits at the right end.
-					if (j + 1 == (Mval == 1f ? 2 : 4))
+					// Same as j + 1 == labelCount: the last label sits at the right end.
+					if (j + 1 == (maxValue == 1f ? 2 : 4))
 					{
 						label.Gravity = GravityFlags.Right;
 					}
@@ -223,11 +223,11 @@ namespace Android.Views.Charts
 			layout.SetPadding(50, 15, 20, 15);
 			layout.SetBackgroundColor(Color.Transparent);
 			for (int i = 0; i < DataPoints.Count; i++) {
-				QualaraSingleChartData dat = DataPoints [i];
-				Color c = CurrentBars [i].FillColor;
+				QualaraSingleChartData data = DataPoints [i];
+				Color color = CurrentBars [i].FillColor;
 
-				LinearLayout l = GetLegendViewForData (dat, c, font, textColor);
-				layout.AddView (l);
+				LinearLayout legend = GetLegendViewForData (data, color, font, textColor);
+				layout.AddView (legend);
 				ImageView space = new ImageView (ActivityContext);
 				space.SetPadding (0, 10, 0, 10);
 				layout.AddView (space);

@@ -274,7 +274,7 @@ namespace Android.Views.Charts
 
             // This equals the slice radius, so it is the centre point of the chart in both x and
             // y.
-            var padding = Convert.ToInt32(Resources.DisplayMetrics.WidthPixels / 4);
+            var center = Convert.ToInt32(Resources.DisplayMetrics.WidthPixels / 4);
 
             //This is manually doing it.
             text.Measure(0, 0);
@@ -282,8 +282,8 @@ namespace Android.Views.Charts
             var h = text.MeasuredHeight;
             // Shifts the text by half its size so that its middle, rather than its top-left
             // corner, sits on the chart centre.
-            text.SetX(padding - (w / 2));
-            text.SetY(padding - (h / 2));
+            text.SetX(center - (w / 2));
+            text.SetY(center - (h / 2));
 
             PieLayout.AddView(text);
         }

@@ -22,10 +22,10 @@ namespace Android.Views.Charts {
 		public float			Data;
 		public string			Label;
 
-		public QualaraSingleChartData (float d, string l)
+		public QualaraSingleChartData (float data, string label)
 		{
-			Data = d;
-			Label = l;
+			Data = data;
+			Label = label;
 		}
 	}
 
@@ -35,12 +35,12 @@ namespace Android.Views.Charts {
 		public string XLabel;
 		public string YLabel;
 
-		public QualaraDoubleChartData (float x, float y, string xl, string yl)
+		public QualaraDoubleChartData (float x, float y, string xLabel, string yLabel)
 		{
 			X = x;
 			Y = y;
-			XLabel = xl;
-			YLabel = yl;
+			XLabel = xLabel;
+			YLabel = yLabel;
 		}
 	}
 
@@ -145,11 +145,11 @@ namespace Android.Views.Charts {
 
 				// Brightens toward white in steps of index/count*255 per channel, capped at 255.
 				// With 3 points, index 1 adds 85 and index 2 adds 170.
-				float percentDec = (float)index / (float)DataPoints.Count * 255f;
+				float brightening = (float)index / (float)DataPoints.Count * 255f;
 
-				return new Color(Convert.ToInt32(Math.Min(255, red + percentDec)),
-					Convert.ToInt32(Math.Min(255, green + percentDec)),
-					Convert.ToInt32(Math.Min(255, blue + percentDec)),
+				return new Color(Convert.ToInt32(Math.Min(255, red + brightening)),
+					Convert.ToInt32(Math.Min(255, green + brightening)),
+					Convert.ToInt32(Math.Min(255, blue + brightening)),
 					Convert.ToInt32(alpha));
 			}
 		}
@@ -168,27 +168,27 @@ namespace Android.Views.Charts {
 			color = (color == null) ? Color.Black : color;
 			textColor = (textColor == null) ? Color.Black : textColor;
 
-			LinearLayout lo = new LinearLayout(ActivityContext);
-			lo.SetBackgroundColor(Color.Transparent);
+			LinearLayout layout = new LinearLayout(ActivityContext);
+			layout.SetBackgroundColor(Color.Transparent);
 			float[] radii = new float[]{ 8, 8, 8, 8, 8, 8, 8, 8};
-			ShapeDrawable sd = new ShapeDrawable(new RoundRectShape(radii, null, null));
-			sd.Paint.Color = color.Value;
-			sd.Paint.StrokeWidth = 5;
-			sd.Paint.SetStyle(Paint.Style.Fill);
+			ShapeDrawable swatch = new ShapeDrawable(new RoundRectShape(radii, null, null));
+			swatch.Paint.Color = color.Value;
+			swatch.Paint.StrokeWidth = 5;
+			swatch.Paint.SetStyle(Paint.Style.Fill);
 
 			ImageView circle = new ImageView(ActivityContext);
 			circle.LayoutParameters = new LinearLayout.LayoutParams(50, 50);
 			circle.SetPadding(0, 15, 20, 15);
-			circle.SetBackgroundDrawable(sd);
-			lo.AddView(circle);
+			circle.SetBackgroundDrawable(swatch);
+			layout.AddView(circle);
 
-			FontedTextView tv = new FontedTextView (ActivityContext){TextSize = 14, Text = data.Label + " (" + data.Data + ")"};
-			tv.SetPadding (20, 0, 20, 15);
-			tv.SetCustomFont(font);
-			tv.SetTextColor(textColor.Value);
-			lo.AddView(tv);
+			FontedTextView text = new FontedTextView (ActivityContext){TextSize = 14, Text = data.Label + " (" + data.Data + ")"};
+			text.SetPadding (20, 0, 20, 15);
+			text.SetCustomFont(font);
+			text.SetTextColor(textColor.Value);
+			layout.AddView(text);
 
-			return lo;
+			return layout;
 		}
 	}
 
