@@ -29,7 +29,7 @@ namespace Android
         public FontedButton(Context context, IAttributeSet attrs, int defStyle)
             : base(context, attrs, defStyle)
         {
-            CustomFontHelper.SetCustomFont((TextView)this, context, attrs);
+            CustomFontHelper.SetCustomFont(this, context, attrs);
         }
     }
 }

@@ -33,18 +33,18 @@ namespace Android
         public FontedTextView(Context context, IAttributeSet attrs)
             : this(context, attrs, 0)
         {
-            CustomFontHelper.SetCustomFont((TextView)this, context, attrs);
+            CustomFontHelper.SetCustomFont(this, context, attrs);
         }
 
         public FontedTextView(Context context, IAttributeSet attrs, int defStyle)
             : base(context, attrs, defStyle)
         {
-            CustomFontHelper.SetCustomFont((TextView)this, context, attrs);
+            CustomFontHelper.SetCustomFont(this, context, attrs);
         }
 
         public void SetCustomFont(string font)
         {
-            CustomFontHelper.SetCustomFont((TextView)this, Context, font);
+            CustomFontHelper.SetCustomFont(this, Context, font);
         }
 
         /// <summary>
@@ -52,12 +52,12 @@ namespace Android
         /// </summary>
         public void SetFontTitilliumWebSemiBold()
         {
-            CustomFontHelper.SetCustomFont((TextView)this, Context, "Fonts/TitilliumWeb-SemiBold.ttf");
+            CustomFontHelper.SetCustomFont(this, Context, "Fonts/TitilliumWeb-SemiBold.ttf");
         }
 
         public void SetFontTitilliumWeb()
         {
-            CustomFontHelper.SetCustomFont((TextView)this, Context, "Fonts/TitilliumWeb-Regular.ttf");
+            CustomFontHelper.SetCustomFont(this, Context, "Fonts/TitilliumWeb-Regular.ttf");
         }
     }
 }

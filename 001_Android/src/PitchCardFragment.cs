@@ -211,7 +211,6 @@ namespace Android
 				_nationImage.SetImageBitmap (null);
 				_clubImage.SetImageBitmap (null);
 				_portraitImage.SetImageBitmap (null);
-				_portraitImage.SetImageBitmap (null);
 				_chemistry.Text = DefaultPosition;
 			}
 		}

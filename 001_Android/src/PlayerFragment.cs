@@ -63,8 +63,6 @@ namespace Android
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
-            
-            var parentActivity = Activity as MainActivity;
 
             HasOptionsMenu = true;
 		}

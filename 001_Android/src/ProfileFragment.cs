@@ -34,10 +34,9 @@ namespace Android
 			_usernameStr = username;
 		}
 
-		public async override void OnCreate (Bundle savedInstanceState)
+		public override void OnCreate (Bundle savedInstanceState)
 		{
 			base.OnCreate (savedInstanceState);
-			MainActivity parent = Activity as MainActivity;
 			HasOptionsMenu = true;
 		}
 

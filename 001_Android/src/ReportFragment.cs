@@ -1,6 +1,7 @@
 namespace Android
 {
     using Android.App;
+    using Android.Content;
     using Android.OS;
     using Android.Views;
     using Android.Views.InputMethods;
@@ -50,7 +51,7 @@ namespace Android
         private void SubmitClicked()
         {
             if (base.Activity.CurrentFocus != null)
-                ((InputMethodManager) base.Activity.GetSystemService("input_method")).HideSoftInputFromWindow(base.Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+                ((InputMethodManager) base.Activity.GetSystemService(Context.InputMethodService)).HideSoftInputFromWindow(base.Activity.CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
             // A single builder is reused for every outcome; each branch sets its own title and
             // message before Show, and the success branch swaps in a button that pops the screen.
             var builder = new AlertDialog.Builder(this.Activity).

@@ -80,7 +80,7 @@ namespace Android
 	        {
 				// Timer events fire on a pool thread; StartMainActivity marshals to the UI thread
 				// itself.
-				_timer = new System.Timers.Timer(333) { };
+				_timer = new System.Timers.Timer(333);
 				_timer.Elapsed += (sender, e) => { _timer.Stop(); StartMainActivity(); };
 				_timer.Start();
 	        }

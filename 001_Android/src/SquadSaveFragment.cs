@@ -66,7 +66,7 @@ namespace Android
                         }
                         else
                         {
-                            ((BaseActivity)Activity).SupportFragmentManager.PopBackStack();
+                            Activity.SupportFragmentManager.PopBackStack();
                             ((BaseActivity)Activity).BuilderSquad = null;
                         }
                     });

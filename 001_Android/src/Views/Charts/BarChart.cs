@@ -66,8 +66,8 @@ namespace Android.Views.Charts
 			LayoutParams p = new LayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent);
 			p.Gravity = GravityFlags.Center;
 
-			// Direction == 0 is Vertical, i.e. bars grow upward side by side.
-			row.Orientation = Direction == 0 ? Orientation.Horizontal : Orientation.Vertical;
+			// Vertical bars grow upward side by side.
+			row.Orientation = Direction == BarChartDirection.Vertical ? Orientation.Horizontal : Orientation.Vertical;
 			row.LayoutParameters = p;
 
 			LinearLayout chartContainer = new LinearLayout(ActivityContext);
@@ -88,7 +88,7 @@ namespace Android.Views.Charts
 
 				ImageView view = new ImageView(ActivityContext);
 
-				if (Direction == 0)
+				if (Direction == BarChartDirection.Vertical)
 				{
 					chartContainer.Orientation = Orientation.Horizontal;
 					// Vertical bars share 60% of the width, minus one pixel per gap. Width 1000
@@ -164,7 +164,7 @@ namespace Android.Views.Charts
 					{
 						//Middle
 						label.Gravity = GravityFlags.CenterVertical | GravityFlags.Right;
-						((LinearLayout.LayoutParams)labelParams).Weight = 3;
+						labelParams.Weight = 3;
 					}
 					else
 					{
@@ -179,8 +179,8 @@ namespace Android.Views.Charts
 				else
 				{
 					var labelParams = new LayoutParams(0, LayoutParams.WrapContent, 2);
-					// Same as j + 1 == labelCount: the last label sits at the right end.
-					if (j + 1 == (maxValue == 1f ? 2 : 4))
+					// The last label sits at the right end.
+					if (j + 1 == labelCount)
 					{
 						label.Gravity = GravityFlags.Right;
 					}

@@ -130,22 +130,22 @@ namespace Android.Views.Charts {
 			if (ColorScheme == ChartColorScheme.Polychromatic)
 			{
 				//This is going to look really ugly, but it'll guarantee readibility
-				int red = (int)(_rnd.Next(155) + 100);
-				int green = (int)(_rnd.Next(155) + 100);
-				int blue = (int)(_rnd.Next(155) + 100);
+				int red = _rnd.Next(155) + 100;
+				int green = _rnd.Next(155) + 100;
+				int blue = _rnd.Next(155) + 100;
 
 				return new Color(red, green, blue);
 			}
 			else
 			{
-				float red = (float)StartColor.R;
-				float green = (float)StartColor.G;
-				float blue = (float)StartColor.B;
-				float alpha = (float)StartColor.A;
+				float red = StartColor.R;
+				float green = StartColor.G;
+				float blue = StartColor.B;
+				float alpha = StartColor.A;
 
 				// Brightens toward white in steps of index/count*255 per channel, capped at 255.
 				// With 3 points, index 1 adds 85 and index 2 adds 170.
-				float brightening = (float)index / (float)DataPoints.Count * 255f;
+				float brightening = (float)index / DataPoints.Count * 255f;
 
 				return new Color(Convert.ToInt32(Math.Min(255, red + brightening)),
 					Convert.ToInt32(Math.Min(255, green + brightening)),
