@@ -10,9 +10,9 @@ namespace Android.Norsarex {
         [global::Android.Runtime.RegisterAttribute("APPLICATION_ID")]
         public const string ApplicationId = "android.norsarex";
 
-        internal static new System.IntPtr java_class_handle;
+        internal static System.IntPtr java_class_handle;
 
-        internal static new System.IntPtr class_ref {
+        internal static System.IntPtr class_ref {
             get {
                 // FindClass fills java_class_handle on first use and returns the cached handle
                 // afterwards.
@@ -46,7 +46,7 @@ namespace Android.Norsarex {
 
         [global::Android.Runtime.RegisterAttribute(".ctor", "()V", "")]
         public BuildConfig() : 
-                base(((global::System.IntPtr)(0)), global::Android.Runtime.JniHandleOwnership.DoNotTransfer) {
+                base(global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer) {
             // A non-zero handle means the object is being created from an existing Java instance,
             // so no new Java object must be made here.
             if ((this.Handle != global::System.IntPtr.Zero)) {

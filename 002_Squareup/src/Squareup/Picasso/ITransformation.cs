@@ -19,6 +19,6 @@ namespace Squareup.Picasso
 		string Key ();
 
 		[global::Android.Runtime.Register ("transform", "(Landroid/graphics/Bitmap;)Landroid/graphics/Bitmap;", "GetTransform_Landroid_graphics_Bitmap_Handler:Squareup.Picasso.ITransformationInvoker, ElnoNex")]
-		Bitmap Transform (Bitmap p0);
+		Bitmap Transform (Bitmap source);
 	}
 }
