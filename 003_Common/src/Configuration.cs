@@ -120,8 +120,7 @@ namespace Common
 		private Configuration GetConfiguration ()
 		{
 			var json = FileManager.GetFileText ("configuration.json");
-			var obj = JsonConvert.DeserializeObject<Configuration> (json);
-			return obj;
+			return JsonConvert.DeserializeObject<Configuration> (json);
 		}
 
 		/// <summary>

@@ -175,8 +175,7 @@ namespace Common
 
 			// When no downloaded art matches, the result is a file object for the bare name, which
 			// may not exist.
-			var path = new Java.IO.File(filename);
-			return path;
+			return new Java.IO.File(filename);
 		}
 
 		/// <summary>
@@ -184,12 +183,10 @@ namespace Common
 		/// </summary>
 		public static String GetMD5(Byte[] bytes)
 		{
-			String md5 = BitConverter
+			return BitConverter
 				.ToString (System.Security.Cryptography.MD5.Create ().ComputeHash (bytes))
 				.Replace ("-", "")
 				.ToLower ();
-
-			return md5;
 		}
 	}
 }

@@ -215,8 +215,7 @@ namespace Common
 				
 				var results = await Get (ApiPath (String.Format (ComparePath, Uri.EscapeDataString (username1), Uri.EscapeDataString (username2))));
 
-				NexusComparable compared = JsonConvert.DeserializeObject (results, typeof (NexusComparable)) as NexusComparable;
-				return compared;
+				return JsonConvert.DeserializeObject (results, typeof (NexusComparable)) as NexusComparable;
 			}
 			catch (Exception ex) {
 				XamarinHelper.IgnoreExceptions (() => Insights.Report (ex));

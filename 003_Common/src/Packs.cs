@@ -62,7 +62,7 @@ namespace Common
 
 					// Each rating point above the base removes 1% of its weight, with a floor of
 					// 1; for example weight 200 and +5 rating gives 190.
-					var addedWeight = ratingDifference == 0 ? card.Weight : (int)Math.Max(1, (float) card.Weight - (card.Weight * 0.01f * ratingDifference));
+					var addedWeight = ratingDifference == 0 ? card.Weight : (int)Math.Max(1, card.Weight - (card.Weight * 0.01f * ratingDifference));
 					PlayerCard plusCard = new PlayerCard
 					{
 						Weight = addedWeight,

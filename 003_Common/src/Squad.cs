@@ -557,9 +557,7 @@ namespace Common
         {
             get
             {
-                int price = this.Field.Values.Where(fp => fp.Player != null).Sum(fp => fp.Player.PSPrice);
-
-                return price;
+                return this.Field.Values.Where(fp => fp.Player != null).Sum(fp => fp.Player.PSPrice);
             }
         }
 
@@ -567,9 +565,7 @@ namespace Common
         {
             get
             {
-                int price = this.Field.Values.Where(fp => fp.Player != null).Sum(fp => fp.Player.XBPrice);
-
-                return price;
+                return this.Field.Values.Where(fp => fp.Player != null).Sum(fp => fp.Player.XBPrice);
             }
         }
 
@@ -580,8 +576,6 @@ namespace Common
         /// </summary>
         public async Task<int> GetSquadPlaystationPrice()
         {
-            int price = 0;
-
             foreach (FieldSlots slot in Squad.GetFieldSlotEnumerable())
             {
                 FieldPlayer fieldPlayer = this.Field[slot];
@@ -602,9 +596,7 @@ namespace Common
                 }
             }
 
-            price = this.PSPrice;
-
-            return price;
+            return this.PSPrice;
         }
 
         /// <summary>
@@ -612,8 +604,6 @@ namespace Common
         /// </summary>
         public async Task<int> GetSquadXboxPrice()
         {
-            int price = 0;
-
             foreach (FieldSlots slot in Squad.GetFieldSlotEnumerable())
             {
                 FieldPlayer fieldPlayer = this.Field[slot];
@@ -633,9 +623,7 @@ namespace Common
                 }
             }
 
-            price = this.XBPrice;
-
-            return price;
+            return this.XBPrice;
         }
 
         public int AttackPositionsAverageRating
@@ -1025,9 +1013,9 @@ namespace Common
             }
 
             // Eleven players at up to 10 each can total 110, so the squad value is capped at 100.
-            int _chemistry = this.Field.Values.Sum(fp => fp.Chemistry);
+            int totalChemistry = this.Field.Values.Sum(fp => fp.Chemistry);
 
-            this.Chemistry = _chemistry > 100 ? 100 : _chemistry;
+            this.Chemistry = totalChemistry > 100 ? 100 : totalChemistry;
         }
 
         public class FieldPlayerUpdatedEventArgs : EventArgs

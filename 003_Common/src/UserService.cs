@@ -157,8 +157,7 @@ namespace Common
 				CookieContainer cookies;
 				using (HttpClient client = DataManager.GetClient(out cookies))
 				{
-					User user = JsonConvert.DeserializeObject<User>(await client.GetStringAsync(App.API_URL + "users/profile/" + username));
-					return user;
+					return JsonConvert.DeserializeObject<User>(await client.GetStringAsync(App.API_URL + "users/profile/" + username));
 				}
 			}
 			catch (Exception ex)

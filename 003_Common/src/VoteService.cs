@@ -53,7 +53,7 @@ namespace Common
 			if (UserService.CurrentUser == null)
 				return new AlvenixJsonResponse("info", "Please log in if you wish to vote.");
 
-			var contentType = new Dictionary<string, string>()
+			var values = new Dictionary<string, string>()
 			{
 				{ "content_type_id", contentTypeId.ToString() },
 				{ "object_id", objectId.ToString() },
@@ -65,7 +65,7 @@ namespace Common
 				CookieContainer cookies;
 				using (HttpClient client = DataManager.GetClient(out cookies))
 				{
-					FormUrlEncodedContent content = new FormUrlEncodedContent(contentType);
+					FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 					HttpResponseMessage httpResponse = await client.PostAsync(App.VOTE_URL, content);
 					return await httpResponse.ReadApiJson<AlvenixJsonResponse>();
 				}
