@@ -55,6 +55,7 @@ namespace Tests
 			var served = Path.Combine(TestServer.Files, "database", "update1.bin");
 			Directory.CreateDirectory(Path.GetDirectoryName(served));
 			File.Delete(served);
+			Directory.CreateDirectory(FileManager.FileCachePath);
 			File.Delete(Path.Combine(FileManager.FileCachePath, "update1.bin"));
 			var config = File.ReadAllText(Path.Combine(TestServer.Files, "configuration.json"));
 			File.WriteAllText(Path.Combine(TestServer.Files, "configuration.json"), config.Replace("\"Revision\": 1", "\"Revision\": 2")
